@@ -1,0 +1,466 @@
+namespace MathD
+{
+    using KM;
+    using System;
+
+    internal struct Vector2D
+    {
+        public double x;
+        public double y;
+        public static explicit operator Vector3D(Vector2D Pt)
+        {
+            Vector3D vectord;
+            vectord.x = Pt.x;
+            vectord.y = Pt.y;
+            vectord.z = 0.0;
+            return vectord;
+        }
+
+        public Vector2D(double fX, double fY)
+        {
+            this.x = fX;
+            this.y = fY;
+        }
+
+        public static bool operator ==(Vector2D A, Vector2D B)
+        {
+            return ((MatD.Eq(A.x, B.x, 1E-05) && MatD.Eq(A.y, B.y, 1E-05)) ? true : false);
+        }
+
+        public static bool operator !=(Vector2D A, Vector2D B)
+        {
+            return ((MatD.Eq(A.x, B.x, 1E-05) && MatD.Eq(A.y, B.y, 1E-05)) ? false : true);
+        }
+
+        public bool IsParallelTo(Vector2D B)
+        {
+            return ((Math.Abs((double) (Math.Abs(Cos(this, B)) - 1.0)) < 1E-05) ? true : false);
+        }
+
+        public static Vector2D operator *(Vector2D A, double f)
+        {
+            return new Vector2D(A.x * f, A.y * f);
+        }
+
+        public static Vector2D operator *(double f, Vector2D A)
+        {
+            return new Vector2D(A.x * f, A.y * f);
+        }
+
+        public static Vector2D operator /(Vector2D A, double f)
+        {
+            return new Vector2D(A.x / f, A.y / f);
+        }
+
+        public static Vector2D operator +(Vector2D A, Vector2D B)
+        {
+            return new Vector2D(A.x + B.x, A.y + B.y);
+        }
+
+        public static Vector2D operator -(Vector2D A, Vector2D B)
+        {
+            return new Vector2D(A.x - B.x, A.y - B.y);
+        }
+
+        public static Vector2D operator -(Vector2D A)
+        {
+            return new Vector2D(-A.x, -A.y);
+        }
+
+        public static double operator *(Vector2D A, Vector2D B)
+        {
+            return (A.x * B.y) - (A.y * B.x);
+        }
+
+        public double Len()
+        {
+            return Math.Sqrt(this.Len2());
+        }
+
+        public double Len2()
+        {
+            return ((this.x * this.x) + (this.y * this.y));
+        }
+
+        public Vector2D Norm()
+        {
+            double num = this.Len();
+            if (num > 1E-05)
+            {
+                this.x /= num;
+                this.y /= num;
+            }
+            return this;
+        }
+
+        public Vector2D Rotate(double fAngle)
+        {
+            double d = Math.Cos((fAngle * 3.1415926535897931) / 180.0);
+            double num2 = Math.Sin((fAngle * 3.1415926535897931) / 180.0);
+            Vector2D vectord = new Vector2D((this.x * d) - (this.y * num2), (this.x * num2) + (this.y * d));
+            this = vectord;
+            return this;
+        }
+
+        public static Vector2D Rotate(Vector2D V, double fAngle)
+        {
+            Vector2D vectord = V;
+            vectord.Rotate(fAngle);
+            return vectord;
+        }
+
+        public Vector2D Rotate90()
+        {
+            Vector2D vectord = new Vector2D(-this.y, this.x);
+            this = vectord;
+            return this;
+        }
+
+        public static Vector2D Rotate90(Vector2D V)
+        {
+            Vector2D vectord = V;
+            vectord.Rotate90();
+            return vectord;
+        }
+
+        public static double Angle(Vector2D V1, Vector2D V2)
+        {
+            double num = ((Math.Atan2(V2.y, V2.x) - Math.Atan2(V1.y, V1.x)) * 180.0) / 3.1415926535897931;
+            num %= 360.0;
+            if (num <= -180.0)
+            {
+                num += 360.0;
+            }
+            if (num > 180.0)
+            {
+                num -= 360.0;
+            }
+            return num;
+        }
+
+        public static double operator %(Vector2D V1, Vector2D V2)
+        {
+            return ((V1.x * V2.x) + (V1.y * V2.y));
+        }
+
+        public static double Cos(Vector2D V1, Vector2D V2)
+        {
+            return ((V1 % V2) / (V1.Len() * V2.Len()));
+        }
+
+        public static implicit operator KM.Vector2D(Vector2D Pt)
+        {
+            KM.Vector2D vectord;
+            vectord.x = Pt.x;
+            vectord.y = Pt.y;
+            return vectord;
+        }
+
+        public static implicit operator Vector2D(KM.Vector2D Pt)
+        {
+            Vector2D vectord;
+            vectord.x = Pt.x;
+            vectord.y = Pt.y;
+            return vectord;
+        }
+    }
+
+    internal static class MatD
+    {
+        public const double c_fPrecision = 1E-05;
+
+        public static bool GetVertLineProjection(Point2D H, Point3D P1, Point3D P2, Point3D P3, ref double pfZ)
+        {
+            double num = H.x - P1.x;
+            double num2 = H.x - P2.x;
+            double num3 = H.x - P3.x;
+            double num4 = H.y - P1.y;
+            double num5 = H.y - P2.y;
+            double num6 = H.y - P3.y;
+            double num7 = P1.z;
+            double num8 = P2.z;
+            double num9 = P3.z;
+            double num10 = (((((num * num5) + (num2 * num6)) + (num3 * num4)) - (num * num6)) - (num2 * num4)) - (num3 * num5);
+            double num11 = (((((num * num5 * num9) + (num2 * num6 * num7)) + (num3 * num4 * num8)) - (num * num6 * num8)) - (num2 * num4 * num9)) - (num3 * num5 * num7);
+            if (Math.Abs(num10) < c_fPrecision)
+            {
+                return false;
+            }
+            pfZ = num11 / num10;
+            return true;
+        }
+
+        public static bool Eq(double A, double B, double fEps = c_fPrecision)
+        {
+            return ((Math.Abs((double) (A - B)) <= fEps) ? true : false);
+        }
+
+        public static bool Gt(double A, double B, double fEps = c_fPrecision)
+        {
+            return ((A > (B + fEps)) ? true : false);
+        }
+
+        public static bool GtEq(double A, double B, double fEps = c_fPrecision)
+        {
+            if (!Eq(A, B, fEps))
+            {
+                return (A > B);
+            }
+            return true;
+        }
+
+        public static bool Lt(double A, double B, double fEps = c_fPrecision)
+        {
+            return ((A < (B - fEps)) ? true : false);
+        }
+
+        public static bool LtEq(double A, double B, double fEps = c_fPrecision)
+        {
+            if (!Eq(A, B, fEps))
+            {
+                return (A < B);
+            }
+            return true;
+        }
+
+        public static double Diff(double A, double B, double fEps = c_fPrecision)
+        {
+            double num = 0.0;
+            if ((Math.Abs(A) >= fEps) || (Math.Abs(B) >= fEps))
+            {
+                num = Math.Abs((double) (A - B)) / ((A + B) / 2.0);
+            }
+            return num;
+        }
+
+        public static void Swap<T>(ref T A, ref T B)
+        {
+            T local = A;
+            A = B;
+            B = local;
+        }
+    }
+
+    internal struct Line2D
+    {
+        public Point2D P0;
+        public Point2D P1;
+        public Line2D(Point2D p0, Point2D p1)
+        {
+            this.P0 = p0;
+            this.P1 = p1;
+        }
+
+        public static bool operator ==(Line2D A, Line2D B)
+        {
+            return ((A.P0 == B.P0) && (A.P1 == B.P1));
+        }
+
+        public static bool operator !=(Line2D A, Line2D B)
+        {
+            return ((A.P0 != B.P0) || (A.P1 != B.P1));
+        }
+
+        public double Len()
+        {
+            return (this.P1 - this.P0).Len();
+        }
+
+        public double Len2()
+        {
+            return (this.P1 - this.P0).Len2();
+        }
+
+        public double FindDistL(Point2D A)
+        {
+            double num;
+            if (this.P1 == this.P0)
+            {
+                num = (A - ((this.P1 + this.P0) / 2.0)).Len();
+            }
+            else
+            {
+                Vector2D vectord = this.P1 - this.P0;
+                Vector2D vectord2 = A - this.P0;
+                num = (vectord * vectord2) / vectord.Len();
+            }
+            return num;
+        }
+    }
+
+    internal struct Line3D
+    {
+        public Point3D P0;
+        public Point3D P1;
+        public Line3D(Point3D p0, Point3D p1)
+        {
+            this.P0 = p0;
+            this.P1 = p1;
+        }
+
+        public static bool operator ==(Line3D A, Line3D B)
+        {
+            return ((A.P0 == B.P0) && (A.P1 == B.P1));
+        }
+
+        public static bool operator !=(Line3D A, Line3D B)
+        {
+            return ((A.P0 != B.P0) || (A.P1 != B.P1));
+        }
+
+        public double Len()
+        {
+            return (this.P1 - this.P0).Len();
+        }
+
+        public double Len2()
+        {
+            return (this.P1 - this.P0).Len2();
+        }
+
+        public double FindDistL(Point3D A)
+        {
+            double num;
+            if (this.P1 == this.P0)
+            {
+                num = (A - ((this.P1 + this.P0) / 2.0)).Len();
+            }
+            else
+            {
+                Vector3D vectord = this.P1 - this.P0;
+                Vector3D vectord2 = A - this.P0;
+                num = (vectord * vectord2).Len() / vectord.Len();
+            }
+            return num;
+        }
+
+        public Line3D Inv()
+        {
+            return new Line3D { P0 = this.P1, P1 = this.P0 };
+        }
+
+        public static implicit operator KM.Line3D(Line3D A)
+        {
+            KM.Line3D line3d;
+            line3d.Pt1 = (KM.Point3D)A.P0;
+            line3d.Pt2 = (KM.Point3D)A.P1;
+            return line3d;
+        }
+
+        public static implicit operator Line3D(KM.Line3D A)
+        {
+            Line3D line3d;
+            line3d.P0 = (Point3D)A.Pt1;
+            line3d.P1 = (Point3D)A.Pt2;
+            return line3d;
+        }
+    }
+
+    internal static class LineNormalizer
+    {
+        public static void Swap(ref Point3D P1, ref Point3D P2)
+        {
+            Point3D pointd = P1;
+            P1 = P2;
+            P2 = pointd;
+        }
+
+        public static void NormalizeLine(ref Line3D[] Ls)
+        {
+            uint index;
+            if (Ls.Length >= 2)
+            {
+                bool[] flagArray = new bool[Ls.Length];
+                bool[] flagArray2 = new bool[Ls.Length];
+                System.Collections.Generic.LinkedList<uint> list = new System.Collections.Generic.LinkedList<uint>();
+                list.AddLast(0);
+                flagArray[0] = true;
+                Point3D P0 = Ls[0].P0;
+                Point3D P = Ls[0].P1;
+                bool flag = true;
+                uint i = 1;
+                while (i < Ls.Length)
+                {
+                    bool flag2 = false;
+                    for (index = 1; index < Ls.Length; index++)
+                    {
+                        if (!flagArray[index])
+                        {
+                            Line3D iiLine = Ls[index];
+                            if (iiLine.P0 == P)
+                            {
+                                flagArray[index] = true;
+                                list.AddLast(index);
+                                P = iiLine.P1;
+                            }
+                            else if (iiLine.P1 == P0)
+                            {
+                                flagArray[index] = true;
+                                list.AddFirst(index);
+                                P0 = iiLine.P0;
+                            }
+                            else if (iiLine.P1 == P)
+                            {
+                                flagArray[index] = true;
+                                list.AddLast(index);
+                                P = iiLine.P0;
+                                flagArray2[index] = true;
+                            }
+                            else if (iiLine.P0 == P0)
+                            {
+                                flagArray[index] = true;
+                                list.AddFirst(index);
+                                P0 = iiLine.P1;
+                                flagArray2[index] = true;
+                            }
+                            if (flagArray[index])
+                            {
+                                flag2 = true;
+                                i++;
+                            }
+                        }
+                    }
+                    if (!flag2)
+                    {
+                        flag = false;
+                        break;
+                    }
+                }
+                if (flag)
+                {
+                    Line3D[] lineiArray = new Line3D[Ls.Length];
+                    index = 0;
+                    foreach (uint num3 in list)
+                    {
+                        Line3D item = Ls[(int)num3];
+                        if (flagArray2[(int)num3])
+                        {
+                            item = item.Inv();
+                        }
+                        lineiArray[(int)index] = item;
+                        index = index + 1;
+                    }
+                    Ls = lineiArray;
+                }
+            }
+        }
+
+        public static void InverseLine(ref Line3D[] Lines)
+        {
+            for (int i = 0; i < Lines.Length; i++)
+            {
+                Lines[i] = Lines[i].Inv();
+            }
+            int a = 0;
+            int num2 = Lines.Length - 1;
+            while (a < (Lines.Length / 2))
+            {
+                Line3D item = Lines[num2];
+                Lines[num2] = Lines[a];
+                Lines[a] = item;
+                a++;
+                num2--;
+            }
+        }
+    }
+}

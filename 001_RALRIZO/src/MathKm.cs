@@ -1,0 +1,83 @@
+using System;
+
+namespace MathD
+{
+    using KM;
+    using RalriZo;
+    using System;
+
+    internal static class MathKm
+    {
+        public static Point3D Transform(Point3D P0, KmUcs UcsTo, KmUcs UcsFrom)
+        {
+            KM.Point3D pointd = (KM.Point3D)P0;
+            return (Point3D)((KM.IKmUcs)UcsTo).Transform(ref pointd, UcsFrom);
+        }
+
+        public static void ArbitraryAxisAlgorithm(Vector3D Normal, out Vector3D X, out Vector3D Y)
+        {
+            Vector3D vectord = Normal.Norm();
+            Vector3D vectord2 = new Vector3D(0.0, 1.0, 0.0);
+            Vector3D vectord3 = new Vector3D(0.0, 0.0, 1.0);
+            if ((Math.Abs(vectord.x) < (double) (1f / 64f)) && (Math.Abs(vectord.y) < (double) (1f / 64f)))
+            {
+                X = vectord2 * vectord;
+            }
+            else
+            {
+                X = vectord3 * vectord;
+            }
+            Y = vectord * X;
+        }
+
+        public static Vector3D TransformVector(Vector3D V0, KmUcs UcsTo, KmUcs UcsFrom)
+        {
+            KM.Vector3D vectord = (KM.Vector3D)V0;
+            return (Vector3D)((KM.IKmUcs)UcsTo).TransformVector(ref vectord, UcsFrom);
+        }
+
+        public static double GetDistance(Line3D L, Point3D P)
+        {
+            if (L.P0 == L.P1)
+            {
+                return ((((L.P0 + L.P1) / 2.0) - P).Len() - 0f);
+            }
+            double num = (L.P0 - L.P1).Len();
+            KM.Point3D pointd = (KM.Point3D)L.P0;
+            KM.Point3D pointd2 = (KM.Point3D)L.P1;
+            KM.Point3D pointd3 = (KM.Point3D)P;
+            ((KM.IKmUcs)m_s_Ucs).SetFromPoints(ref pointd, ref pointd2, 0.0);
+            pointd3 = ((KM.IKmUcs)m_s_Ucs).Transform(ref pointd3, null);
+            return (PtFromOL((Point3D)pointd3, num) - 0f);
+        }
+
+        public static double GetDistance(Line3D L1, Line3D L2)
+        {
+            if (L1.P0 == L1.P1)
+            {
+                return GetDistance(L2, (L1.P0 + L1.P1) / 2.0);
+            }
+            if (L2.P0 == L2.P1)
+            {
+                return GetDistance(L1, (L2.P0 + L2.P1) / 2.0);
+            }
+            return Math.Min(Math.Min(GetDistance(L1, L2.P0), GetDistance(L1, L2.P1)), Math.Min(GetDistance(L2, L1.P0), GetDistance(L2, L1.P1)));
+        }
+
+        private static double PtFromOL(Point3D P, double l)
+        {
+            Point3D pointd = new Point3D(P.x, 0.0, 0.0);
+            if (P.x < 0.0)
+            {
+                P.x = 0.0;
+            }
+            else if (P.x > l)
+            {
+                P.x = l;
+            }
+            return (P - pointd).Len();
+        }
+
+        public static KM.KmUcs m_s_Ucs = (KmUcs)RalriZo.KmCreator.New("Km.KmUcs");
+    }
+}
