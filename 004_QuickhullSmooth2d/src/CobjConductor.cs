@@ -233,7 +233,7 @@ namespace mshConductor
                                         {
                                             e.numberNode.Add(int.Parse(sa[0])-1);
                                             e.mtlUse = mtlUseSt;
-                                            if (sa.Length >= 2)
+                                            if (sa.Length >= 2 && sa[1].Length > 0)
                                             {
                                                 e.numberNodeVT.Add(int.Parse(sa[1]) - 1);
                                             }
@@ -274,7 +274,7 @@ namespace mshConductor
                                     if ((s_strArr.Count >= 2) && (s_strArr[1].Length > 0))
                                     {
                                         string mtlpath = s_strArr[1];
-                                        int lastindx = path.LastIndexOf('\\');
+                                        int lastindx = path.LastIndexOfAny(new char[] { '\\', '/' });
                                         if (lastindx > 1)
                                         {
                                             mtlpath = path.Remove(lastindx + 1) + mtlpath;
@@ -405,9 +405,9 @@ namespace mshConductor
                                 {
                                     if (m != null)
                                     {
-                                        int r = int.Parse(s_strArr[1]);
-                                        int g = int.Parse(s_strArr[2]);
-                                        int b = int.Parse(s_strArr[3]);
+                                        int r = (int)(double.Parse(s_strArr[1]) * 255);
+                                        int g = (int)(double.Parse(s_strArr[2]) * 255);
+                                        int b = (int)(double.Parse(s_strArr[3]) * 255);
                                         Color color = Color.FromArgb(r, g, b);
                                         m.colorA = color;
                                     }
@@ -420,11 +420,11 @@ namespace mshConductor
                                 {
                                     if (m != null)
                                     {
-                                        int r = int.Parse(s_strArr[1]);
-                                        int g = int.Parse(s_strArr[2]);
-                                        int b = int.Parse(s_strArr[3]);
+                                        int r = (int)(double.Parse(s_strArr[1]) * 255);
+                                        int g = (int)(double.Parse(s_strArr[2]) * 255);
+                                        int b = (int)(double.Parse(s_strArr[3]) * 255);
                                         Color color = Color.FromArgb(r, g, b);
-                                        m.colorA = color;
+                                        m.colorD = color;
                                     }
                                     continue;
                                 }
@@ -435,11 +435,11 @@ namespace mshConductor
                                 {
                                     if (m != null)
                                     {
-                                        int r = int.Parse(s_strArr[1]);
-                                        int g = int.Parse(s_strArr[2]);
-                                        int b = int.Parse(s_strArr[3]);
+                                        int r = (int)(double.Parse(s_strArr[1]) * 255);
+                                        int g = (int)(double.Parse(s_strArr[2]) * 255);
+                                        int b = (int)(double.Parse(s_strArr[3]) * 255);
                                         Color color = Color.FromArgb(r, g, b);
-                                        m.colorA = color;
+                                        m.colorS = color;
                                     }
                                     continue;
                                 }
