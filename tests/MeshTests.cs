@@ -26,11 +26,17 @@ namespace Tests
             return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ext);
         }
 
-        [Fact]
-        public void MeshReadGivesNodesAndElementsInLiraOrder()
+        static CmeshConductor ReadCube()
         {
             CmeshConductor c = new CmeshConductor(mshConductorLeng.rus);
             Assert.True(c.ReadFile(Path.Combine(Data, "cube.mesh")));
+            return c;
+        }
+
+        [Fact]
+        public void MeshReadGivesNodesAndElementsInLiraOrder()
+        {
+            CmeshConductor c = ReadCube();
             Assert.Equal(8, c.NodeArr.Count);
             Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, c.NodeArr.Select(n => n.number));
             Assert.Equal(1.0, c.NodeArr[6].z);
@@ -106,11 +112,8 @@ namespace Tests
         [Fact]
         public void ObjWriteShowsMessageThenWritesFaces()
         {
-            CmeshConductor m = new CmeshConductor(mshConductorLeng.rus);
-            Assert.True(m.ReadFile(Path.Combine(Data, "cube.mesh")));
-            CobjConductor c = new CobjConductor(mshConductorLeng.rus);
-            c.NodeArr = m.NodeArr;
-            c.ElementLiraArr = m.ElementLiraArr;
+            CmeshConductor m = ReadCube();
+            CobjConductor c = new CobjConductor(mshConductorLeng.rus) { NodeArr = m.NodeArr, ElementLiraArr = m.ElementLiraArr };
             string f = Temp(".obj");
             int shown = 0;
             System.Windows.Forms.Timer t = new System.Windows.Forms.Timer { Interval = 200 };
@@ -175,11 +178,8 @@ namespace Tests
         [Fact]
         public void StlWritesTrianglesOfFaces()
         {
-            CmeshConductor m = new CmeshConductor(mshConductorLeng.rus);
-            Assert.True(m.ReadFile(Path.Combine(Data, "cube.mesh")));
-            CstlConductor c = new CstlConductor(mshConductorLeng.eng);
-            c.NodeArr = m.NodeArr;
-            c.ElementLiraArr = m.ElementLiraArr;
+            CmeshConductor m = ReadCube();
+            CstlConductor c = new CstlConductor(mshConductorLeng.eng) { NodeArr = m.NodeArr, ElementLiraArr = m.ElementLiraArr };
             string f = Temp(".stl");
             Assert.True(c.WriteFile(f));
             string[] lines = File.ReadAllLines(f);
