@@ -44,7 +44,7 @@ namespace ImportXLS
                                         case "1DMEMBERS":
                                             item.Name1DMembers = ServiceFun.GetArrayStr(val_j);
                                             break;
-                                        case "Type":
+                                        case "TYPE":
                                             item.Type = SAFComponents.GetSHingesType(val_j);
                                             break;
                                         case "U1":

@@ -7,7 +7,6 @@ namespace LiraCADlib
 {
     [ComImport]
     [Guid("11361B05-D4ED-4DBD-8570-D4B3C074DDE2")]
-    [TypeIdentifier]
     public interface IAutoDocument
     {
         [DispId(1)]
@@ -21,7 +20,7 @@ namespace LiraCADlib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object GetApplication();
+        dynamic GetApplication();
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(3)]
@@ -49,7 +48,7 @@ namespace LiraCADlib
 
         [IndexerName("Parameter")]
         [DispId(43)]
-        object this[[In][MarshalAs(UnmanagedType.BStr)] string name]
+        dynamic this[[In][MarshalAs(UnmanagedType.BStr)] string name]
         {
             [MethodImpl(MethodImplOptions.InternalCall)]
             [DispId(43)]
@@ -78,7 +77,7 @@ namespace LiraCADlib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(75)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object GetFactory();
+        dynamic GetFactory();
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(83)]
@@ -101,34 +100,31 @@ namespace LiraCADlib
 
     [ComImport]
     [Guid("CFD9BAF0-E497-4297-9F36-124EE1E6CE07")]
-    [TypeIdentifier]
     public interface IAutoFactory
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(2)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object NewModel3D([In] int TypeModel);
+        dynamic NewModel3D([In] int TypeModel);
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(3)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object NewModel([In] int TypeModel);
+        dynamic NewModel([In] int TypeModel);
     }
 
     [ComImport]
     [Guid("11784222-79FC-44B9-8600-B22195879973")]
-    [TypeIdentifier]
     public interface IAutoEngine
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(106)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object GetTempProject();
+        dynamic GetTempProject();
     }
 
     [ComImport]
     [Guid("495CA34D-BC4E-4B7B-8736-E2B28EBF6285")]
-    [TypeIdentifier]
     public interface IAutoProject
     {
         [DispId(2)]
@@ -181,7 +177,7 @@ namespace LiraCADlib
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(43)]
         [return: MarshalAs(UnmanagedType.IDispatch)]
-        object GetDocument();
+        dynamic GetDocument();
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(45)]
@@ -191,7 +187,6 @@ namespace LiraCADlib
 
     [ComImport]
     [Guid("1F7FC094-D8CC-417C-ABD7-E4C4641AE798")]
-    [TypeIdentifier]
     public interface IAutoStorey
     {
         [DispId(2)]

@@ -1491,6 +1491,14 @@ namespace ImportXLS
 
         #region Enums
 
+        // тип 2D элемента (StructuralSurfaceMember.Type)
+        public static class SElementType
+        {
+            public const int SL_C = 0;         // тип не задан: плита или стена по положению
+            public const int Wall = TM.T_WALL;
+            public const int Slab = TM.T_SLAB;
+        }
+
         public enum SHingesType
         {
             undefined, Fixed, Hinged, Sliding, Custom

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows.Forms;
 using LiraCADlib;
 using NanoXLSX;
-using NanoXLSX.Styles;
 
 namespace ImportXLS
 {

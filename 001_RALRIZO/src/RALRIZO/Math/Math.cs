@@ -403,7 +403,6 @@ namespace KM
   }
 
   [Guid("31531D24-CB9F-4269-965C-C4A7899BB2E3")]
-  [TypeIdentifier("B2FE1917-E421-4154-BDEC-DF718DBA382E", "KM.LiraDirEnum")]
   public enum LiraDirEnum
   {
     kLiraDir_Base,
@@ -510,7 +509,6 @@ namespace KM
     public float r2;
   }
 
-  [TypeIdentifier("B2FE1917-E421-4154-BDEC-DF718DBA382E", "KM.SrtProfEnum")]
   [Guid("DEE90950-3075-4D2C-8550-4525446BC86A")]
   public enum SrtProfEnum
   {

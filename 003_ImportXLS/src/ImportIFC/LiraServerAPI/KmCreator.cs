@@ -65,7 +65,15 @@ namespace ImportXLS
         public static object New(String ObjId)
         {
             object obj;
-            KmCreateInst(ObjId, out obj);
+            try
+            {
+                KmCreateInst(ObjId, out obj);
+            }
+            catch (MarshalDirectiveException)
+            {
+                // Mono не маршалирует VARIANT: класс KM из сборки Interop.KM
+                obj = Activator.CreateInstance(typeof(KM.KmLiraDirectories).Assembly.GetType("KM." + ObjId.Substring(ObjId.IndexOf('.') + 1)));
+            }
             return obj;
         }
 

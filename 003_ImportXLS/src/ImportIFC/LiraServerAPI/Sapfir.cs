@@ -239,6 +239,23 @@ namespace ImportXLS
             return pStorey;
         }
 
+        /// <summary> Создать этаж с отметкой level и высотой height </summary>
+        public static LiraCADlib.IAutoStorey NewStorey(Double level, Double height, String name)
+        {
+            LiraCADlib.IAutoStorey pStorey = null;
+            LiraCADlib.IAutoProject pSapPrj = GetProject(m_IdPrj);
+            if (pSapPrj != null)
+            {
+                pStorey = pSapPrj.NewStorey(name) as LiraCADlib.IAutoStorey;
+                if (pStorey != null)
+                {
+                    pStorey["Level"] = level;
+                    pStorey["Height"] = height;
+                }
+            }
+            return pStorey;
+        }
+
         public Sapfir()
         {
         }

@@ -1,13 +1,8 @@
 using LiraCADlib;
-using MakeModel;
-using SharedMemorySahpirNameSpace;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Geometr;
-using static Mesh.Triangle;
-using static Mesh.Vertex;
 
 namespace ImportXLS
 {
@@ -17,8 +12,10 @@ namespace ImportXLS
         #region API
         //получить интерфейс приложения
         [System.Runtime.InteropServices.DllImport("SafImport.dll")]
+		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IUnknown)]
 		private static extern IApplication GetLiraCADApp();
 		[System.Runtime.InteropServices.DllImport("SafImport.dll")]
+		[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.IUnknown)]
 		private static extern IAutoEngine GetEngine();
         public static int NodeImport(string args)
         {

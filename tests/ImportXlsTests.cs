@@ -1,0 +1,94 @@
+using System;
+using System.IO;
+using System.Linq;
+using ImportXLS;
+using KM;
+using LiraCAD;
+using Microsoft.Win32;
+using Xunit;
+
+namespace Tests
+{
+    // SAF import plug-in, started as LIRA-CAD starts it: engine registered with SafImport.dll, Import.NodeImport(path)
+    public class ImportXlsTests
+    {
+        static readonly string Data = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "saf");
+
+        // LIRA's Dbase folder holds the section catalogue of the sample
+        public ImportXlsTests()
+        {
+            Registry.SetValue(KmLiraDirectories.RegistryKey + @"\Directories", "Dbase", Data);
+        }
+
+        static Engine Import(string file, out int made)
+        {
+            Engine engine = new Engine();
+            engine.Register();
+            made = ImportXLS.Import.NodeImport(Path.Combine(Data, file));
+            return engine;
+        }
+
+        [Fact]
+        public void SampleGivesStoreysAndSectionsAndReadsEverySheet()
+        {
+            Engine engine = Import("sample.xlsx", out int made);
+            Assert.Equal(new[] { "Storey 0", "Storey 1" }, engine.TempProject.Storeys.Select(s => s.Name));
+            Assert.Equal(new[] { 0.0, 3.0 }, engine.TempProject.Storeys.Select(s => s.Level));
+            Assert.Equal(new[] { 3.0, 3.0 }, engine.TempProject.Storeys.Select(s => s.Height));
+
+            Document doc = engine.App.Document;
+            Assert.Equal(new object[] { 0.5, 0.3 }, (object[])doc.Library[0]["M_SECT_PARAM"]);
+            Assert.Contains("Shape = |IPE200|   Steel = |S235|", (string)doc.Library[1]["M_KMSECT"]);
+            Assert.Contains("EURO.profiles.srt", (string)doc.Library[1]["M_KMSECT"]);
+            Assert.Equal(new[] { 1, 2 }, SAFComponents.ListSection.Select(s => s.IDSection));
+            Assert.Equal(doc.Materials["S235"], SAFComponents.ListSection[1].GUIDMaterial);
+            Assert.Equal(new[] { "LC1" }, doc.LoadCases.Select(c => c.Name));
+            Assert.Equal(0, doc.OpenUndoGroups);
+
+            Assert.Equal("Sample frame", SAFComponents.InfoProject.Name);
+            Assert.Equal(SAFComponents.ModLCSOfXrossSection.ZYX, SAFComponents.InfoModel.LCSOfXrossSection);
+            Assert.Equal(SAFComponents.SCrossSectionType.Manufactured, SAFComponents.ListStructuralCrossSection[1].CrossSectionType);
+            Assert.Equal(8, SAFComponents.ListStructuralPointConnection.Count);
+            Assert.Equal(new[] { 12, 13 }, SAFComponents.ListStructuralCurveMember.Select(m => m.Type));
+            Assert.Equal(0.2, SAFComponents.ListStructuralSurfaceMember[0].ThicknessVal.Single(), 9);
+            Assert.Equal(SAFComponents.SLoadGroupType.Permanent, SAFComponents.ListStructuralLoadGroup.Single().LoadGroupType);
+            Assert.Equal(SAFComponents.SLoadCaseDuration.Long, SAFComponents.ListStructuralLoadCase.Single().Duration);
+        }
+
+        [Fact]
+        public void MissingFileIsReportedAndLeavesTheDefaultStorey()
+        {
+            Engine engine = Import("none.xlsx", out int made);
+            Assert.Equal(0, made);
+            Assert.StartsWith(StringTable.IDS_IMPORT_ERROR, engine.App.Messages.Single());
+            Assert.Equal(StringTable.IDS_STOREY + " 1", engine.TempProject.Storeys.Single().Name);
+        }
+
+        [Fact]
+        public void UnknownSheetIsPassedOver()
+        {
+            Engine engine = Import("unknown-sheet.xlsx", out int made);
+            Assert.Empty(engine.App.Messages);
+            Assert.Equal(new[] { "Storey 0", "Storey 1" }, engine.TempProject.Storeys.Select(s => s.Name));
+        }
+
+        [Fact]
+        public void CellTextIsParsedAsSafWritesIt()
+        {
+            Assert.Equal("HEIGHTLEVEL", ServiceFun.GetNewNameStr("Height level [m]"));
+            Assert.Equal("LCSOFCROSSSECTION", ServiceFun.GetNewNameStr("LCS of cross-section"));
+            Assert.Equal("VECTOR(X;Y;Z)", ServiceFun.GetNewNameStr("Vector (X; Y; Z)"));
+            Assert.Equal(0.5, ServiceFun.ConvertToDouble("0,5"));
+            Assert.Equal(-1500.25, ServiceFun.ConvertToDouble(" -1500.25 "));
+            Assert.Equal(0.0, ServiceFun.ConvertToDouble(""));
+            Assert.Equal(new[] { "N1", "N2" }, ServiceFun.GetArrayStr("N1; N2;"));
+            var nodes = new System.Collections.Generic.List<string>();
+            Assert.Equal(new[] { 0.2, 0.25 }, ServiceFun.GetDoubleArray("N1:200; N2:250", true, nodes));
+            Assert.Equal(new[] { "N1", "N2" }, nodes);
+            Assert.Equal(new[] { 1.5, 2.0 }, ServiceFun.GetDoubleArray("1,5; 2"));
+            Assert.Equal(new[] { 300.0, 0.0 }, ServiceFun.GetDoubleArrayArray("(0; 0); (300; 0)")[1]);
+            Assert.Equal(0x0000FFL, ServiceFun.HexToRGB("#FF0000"));
+            Assert.Equal(0xFF0000L, ServiceFun.HexToRGB("#FF0000FF"));
+        }
+    }
+}
