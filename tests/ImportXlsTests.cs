@@ -20,9 +20,10 @@ namespace Tests
             Registry.SetValue(KmLiraDirectories.RegistryKey + @"\Directories", "Dbase", Data);
         }
 
-        static Engine Import(string file, out int made)
+        static Engine Import(string file, out int made, int loadUnit = 0)
         {
             Engine engine = new Engine();
+            engine.App.Document.Params["LoadUnit"] = loadUnit;
             engine.Register();
             made = ImportXLS.Import.NodeImport(Path.Combine(Data, file));
             return engine;
@@ -48,11 +49,80 @@ namespace Tests
             Assert.Equal("Sample frame", SAFComponents.InfoProject.Name);
             Assert.Equal(SAFComponents.ModLCSOfXrossSection.ZYX, SAFComponents.InfoModel.LCSOfXrossSection);
             Assert.Equal(SAFComponents.SCrossSectionType.Manufactured, SAFComponents.ListStructuralCrossSection[1].CrossSectionType);
-            Assert.Equal(8, SAFComponents.ListStructuralPointConnection.Count);
+            Assert.Equal(12, SAFComponents.ListStructuralPointConnection.Count);
             Assert.Equal(new[] { 12, 13 }, SAFComponents.ListStructuralCurveMember.Select(m => m.Type));
             Assert.Equal(0.2, SAFComponents.ListStructuralSurfaceMember[0].ThicknessVal.Single(), 9);
             Assert.Equal(SAFComponents.SLoadGroupType.Permanent, SAFComponents.ListStructuralLoadGroup.Single().LoadGroupType);
             Assert.Equal(SAFComponents.SLoadCaseDuration.Long, SAFComponents.ListStructuralLoadCase.Single().Duration);
+        }
+
+        static double[] Xyz(Model m)
+        {
+            return m.Points.SelectMany(p => p).ToArray();
+        }
+
+        [Fact]
+        public void MembersGetSectionMaterialAndTheStoreyOfTheirLevel()
+        {
+            Engine engine = Import("sample.xlsx", out int made);
+            Document doc = engine.App.Document;
+            Model column = engine.TempProject.Storeys[0].Models.Single(m => m.Type == TM.T_COLUMN);
+            Assert.Equal(new[] { 0.0, 0, 0, 0, 0, 3 }, Xyz(column));
+            Assert.Equal(1, column["M_SECT"]);
+            Assert.Equal(doc.Materials["C25/30"], column["M_MATERIAL"]);
+            Model beam = engine.TempProject.Storeys[1].Models.Single(m => m.Type == TM.T_BEAM);
+            Assert.Equal(new[] { 0.0, 0, 0, 6, 0, 0 }, Xyz(beam));
+            Assert.Equal(2, beam["M_SECT"]);
+            Assert.Equal(doc.Materials["S235"], beam["M_MATERIAL"]);
+            Assert.Equal(beam["M_ID"], SAFComponents.GetIDCurveMemberByName("B1"));
+        }
+
+        [Fact]
+        public void PlatesGetContourThicknessAndOpenings()
+        {
+            Engine engine = Import("sample.xlsx", out int made);
+            Model slab = engine.TempProject.Storeys[1].Models.Single(m => m.Type == TM.T_SLAB);
+            Assert.Equal(new[] { 0.0, 0, 0, 6, 0, 0, 6, 4, 0, 0, 4, 0, 0, 0, 0 }, Xyz(slab));
+            Assert.Equal(0.2, (double)slab["M_THICK"], 9);
+            Assert.Equal(24.0, SAFComponents.ListSlabs.Single().Square, 9);
+            Model wall = engine.TempProject.Storeys[0].Models.Single(m => m.Type == TM.T_WALL);
+            Assert.Equal(0.25, (double)wall["M_THICK"], 9);
+            Assert.Equal(new[] { 2.0, 0, 0.5, 4, 0, 0.5, 4, 0, 2, 2, 0, 2 }, Xyz(wall.Holes.Single()));
+            Model prism = engine.TempProject.Storeys[0].Models.Single(m => m.Type == TM.T_PRISM);
+            Assert.Equal(new[] { 6.0, 0, 0, 6, 4, 0, 6, 4, 3, 6, 0, 3, 6, 0, 0 }, Xyz(prism));
+        }
+
+        [Fact]
+        public void LoadsGetCaseDirectionAndValueInTheDocumentUnits()
+        {
+            Engine engine = Import("sample.xlsx", out int made);
+            var loads = engine.TempProject.Storeys.SelectMany(s => s.Models).Where(m => m["M_LOADCASE"] != null).ToDictionary(m => (string)m["M_NAME"]);
+            Assert.All(loads.Values, m => Assert.Equal(1, m["M_LOADCASE"]));
+            Assert.Equal(new object[] { 0.0, 0.0, -10.0 }, loads["F1"]["M_LOAD"]);
+            Assert.Equal(new[] { 6.0, 0, 0 }, Xyz(loads["F1"]));
+            Assert.Equal(new object[] { 0.0, -3.6, -4.8 }, ((object[])loads["F2"]["M_LOAD"]).Select(v => (object)Math.Round((double)v, 9)));
+            Assert.Equal(new object[] { 0.0, 0.0, -5.0, 0.0, 0.0, -5.0 }, loads["L1"]["M_LOAD"]);
+            Assert.Equal(1, loads["L1"]["M_LOCAL"]);
+            Assert.Equal(TM.TM_LOAD_4, loads["Q1"].Type);
+            Assert.Equal(new object[] { 0.0, 3.0, 0.0 }, loads["M1"]["M_LOAD"]);
+            Assert.Equal(TM.TM_LOAD_2, loads["M1"].Type);
+            Assert.Equal(new[] { 1.35 }, engine.App.Document.LoadCombinations.Single().Factors);
+
+            engine = Import("sample.xlsx", out made, 1);
+            Model f1 = engine.TempProject.Storeys[1].Models.Single(m => (string)m["M_NAME"] == "F1");
+            Assert.Equal(-10 * TM.koefTsForLoad, (double)((object[])f1["M_LOAD"])[2], 9);
+        }
+
+        [Fact]
+        public void SupportsAndHingesReachTheirNodesAndMembers()
+        {
+            Engine engine = Import("sample.xlsx", out int made);
+            Model support = engine.TempProject.Storeys[0].Models.Single(m => (string)m["M_NAME"] == "Sup1");
+            Assert.Equal(new[] { 0.0, 0, 0 }, Xyz(support));
+            Assert.Equal(0x3F, support["M_BOND"]);
+            Model beam = engine.TempProject.Storeys[1].Models.Single(m => m.Type == TM.T_BEAM);
+            Assert.Equal(0x0F << 8, beam["M_HINGE_END"]);
+            Assert.Null(beam["M_HINGE_BEG"]);
         }
 
         [Fact]

@@ -199,7 +199,7 @@ namespace ImportXLS
             if (AutoDocument != null)
             {
                 int flgLU = AutoDocument["LoadUnit"];
-                int flgLoadUnit = 0; // kN, kN*m
+                int flgLoadUnit = flgLU; // 0 - kN, kN*m; 1 - т, т*м
                 cnt = cnt + MakePointLoadsFree(pSapApp, AutoDocument, pProj, flgLoadUnit);
                 cnt = cnt + MakePointLoads(pSapApp, AutoDocument, pProj, FC, flgLoadUnit);
                 cnt = cnt + MakeCurveLoadsFree(pSapApp, AutoDocument, pProj, FC, flgLoadUnit);
