@@ -27,9 +27,8 @@ static class Program
             return 2;
         }
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
-        // LIRA's section catalogues: the installed ones, else the samples beside this program
-        if (new KmLiraDirectories().GetDir(LiraDirEnum.kLiraDir_Dbase) == "")
-            Registry.SetValue(KmLiraDirectories.RegistryKey + @"\Directories", "Dbase", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dbase"));
+        // LIRA's section catalogues: the samples beside this program
+        Registry.SetValue(KmLiraDirectories.RegistryKey + @"\Directories", "Dbase", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "dbase"));
 
         Engine engine = new Engine();
         engine.Register();
