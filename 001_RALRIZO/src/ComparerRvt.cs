@@ -108,6 +108,7 @@ class RvtComparer:
 	, IComparer<WallType>
 	, IComparer<LoadCase>
     , IComparer<Element>
+    , IComparer<Tuple<Material,double>>
 {
 int IComparer<FloorType>.Compare(FloorType F1, FloorType F2)
     {return (Int32)ComparerRvt.Comp( F1, F2 );}
@@ -117,6 +118,13 @@ int IComparer<LoadCase>.Compare(LoadCase F1, LoadCase F2)
     {return (Int32)ComparerRvt.CompById( F1, F2 );}
 int IComparer<Element>.Compare(Element F1, Element F2)
     {return (Int32)ComparerRvt.CompById( F1, F2 );}
+int IComparer<Tuple<Material,double>>.Compare(Tuple<Material,double> F1, Tuple<Material,double> F2)
+    {
+	Int32 i = (Int32)ComparerRvt.CompById( F1.Item1, F2.Item1 );
+	if( i == 0 )
+		i = (Int32)ComparerRvt.Comp( F1.Item2, F2.Item2 );
+	return i;
+	}
 }
 
 class LoadCaseComparer:

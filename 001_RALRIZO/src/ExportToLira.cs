@@ -11,24 +11,18 @@ using System.Windows;
 using Autodesk.Revit;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.DB.Structure;
-using Autodesk.Revit.DB.Analysis;
-using Autodesk.Revit.DB.Mechanical;
-using Autodesk.Revit.DB.Electrical;
-using Autodesk.Revit.DB.Plumbing;
-using Autodesk.Revit.DB.Architecture;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.ApplicationServices;
 
 using KM;
 using MathD;
-using CaldavioUi;
 using Exceptions;
 
 using Point2D = MathD.Point2D;
 using Point3D = MathD.Point3D;
 using Vector3D = MathD.Vector3D;
+using Line3D = MathD.Line3D;
 
 namespace RalriZo
 {
@@ -62,7 +56,7 @@ namespace RalriZo
       Line3D[] Seg = m_BrepFinder.FindLines(LnLd);
       if (Seg.Length == 0 && rvtLoadHost != null)
       {
-        AnalyticalModel LclHost = rvtLoadHost as AnalyticalModel;
+        AnalyticalElement LclHost = rvtLoadHost as AnalyticalElement;
         Seg = m_BrepFinder.FindLines(LclHost);
       }
       LineNormalizer.NormalizeLine(ref Seg);
@@ -273,7 +267,7 @@ namespace RalriZo
             LoadCenter = (Point3D)Wcs.Transform(ref kmLoadCenter, Plate3DUcs);
             LoadCenter /= 304.8;
 
-            KmUcs Lcs = FindUcsAtPoint(rvtLoadHost as AnalyticalModel,
+            KmUcs Lcs = FindUcsAtPoint(rvtLoadHost as AnalyticalElement,
               new XYZ(LoadCenter.x, LoadCenter.y, LoadCenter.z));
             if (Lcs == null)
             {

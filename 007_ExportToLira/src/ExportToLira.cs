@@ -13,12 +13,10 @@
     using Autodesk.Revit.UI;
     using Autodesk.Revit.DB;
     using Autodesk.Revit.DB.Structure;
-    using Autodesk.Revit.DB.Electrical;
     using Autodesk.Revit.DB.ExtensibleStorage;
-    using Autodesk.Revit.DB.Events;
     using KM;
     using MathD;
-    using RalriZo.Exceptions;
+    using Exceptions;
     namespace RalriZo
 {
     public partial class ExportToLira : IExternalCommand

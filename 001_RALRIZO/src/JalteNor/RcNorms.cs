@@ -11,6 +11,13 @@ namespace RalriZo
         kSpring,
     }
 
+    // значения параметров закрепления (BOUNDARY_DIRECTION_*), которые проверяет экспорт
+    internal enum RvtValType
+    {
+        kFixed = RvtFixedEnum.kFixed,
+        kSpring = RvtFixedEnum.kSpring,
+    }
+
     internal enum RvtFixityTypeEnum
     {
         kPoint, kLine, kArea,
@@ -52,6 +59,7 @@ namespace RalriZo
     internal enum TriMethodEnum
     {
         eTriang, eQuadAdapt, eQuad,
+        eTriMesher0 = eTriang, // картинка mesher0 формы 007
     }
 
     internal struct SteelProf

@@ -860,5 +860,11 @@ namespace RalriZo.Properties {
                 return ResourceManager.GetString("UNDO_ACT_TRI_OPT", resourceCulture);
             }
         }
+        
+        internal static string ZENRETIA {
+            get {
+                return ResourceManager.GetString("ZENRETIA", resourceCulture);
+            }
+        }
     }
 }

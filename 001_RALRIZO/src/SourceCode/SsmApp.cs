@@ -9,7 +9,6 @@ using System.Windows.Media.Imaging;
 
 using Autodesk.Revit.Attributes;
 using Autodesk.Revit.UI;
-using Autodesk.Revit.UI.Events;
 using Autodesk.Revit.DB;
 #endregion
 
@@ -485,6 +484,9 @@ namespace RalriZo
                 if (m_s_Hwnd == IntPtr.Zero)
                 {
                     m_s_Hwnd = System.Diagnostics.Process.GetCurrentProcess().MainWindowHandle;
+                    // Mono не знает главного окна процесса: главное окно - первая открытая форма
+                    if (m_s_Hwnd == IntPtr.Zero && System.Windows.Forms.Application.OpenForms.Count != 0)
+                        m_s_Hwnd = System.Windows.Forms.Application.OpenForms[0].Handle;
                 }
                 return m_s_Hwnd;
             }

@@ -69,8 +69,8 @@ namespace RalriZo // File Export Add-in
                     try
                     {
                         float fVal = CalcParameterF(strRP, ref strParValsF, DimLimitEnum.kAny);
-                        double d;
-                        if (Utility.TryParseC(strRP, out d) && fVal == (float)d) strRes += strRP;
+                        double d = 0;
+                        if (Utility.TryParseC(strRP, ref d) && fVal == (float)d) strRes += strRP;
                         else strRes += Utility.ToStringC_G(fVal);
                     }
                     catch { strRes += strRP; }
@@ -84,7 +84,7 @@ namespace RalriZo // File Export Add-in
             if (!Par.HasValue) return (0.0);
             if (Par.StorageType == StorageType.String) return (0.0);
             if (Par.StorageType == StorageType.Integer) return (Par.AsInteger());
-            if (Par.StorageType == StorageType.ElementId) return (this.Value(Par.AsElementId()));
+            if (Par.StorageType == StorageType.ElementId) return (Value(Par.AsElementId()));
             // For storage type Double
             double dCoeff = 1.0; // Default for coeff to SI
             ForgeTypeId forgeTypeId = Par.Definition.GetDataType();

@@ -73,7 +73,7 @@ namespace Exceptions
             kProfExistsDimsDiff    = 624,
         }
 
-        public ExportToLiraException(Coz eCode, string strPlace) : base((int)eCode)
+        public ExportToLiraException(Coz eCode, string strPlace = null) : base((int)eCode)
         {
             m_strPlace = strPlace;
             if (m_strPlace == null)

@@ -95,7 +95,15 @@ namespace RalriZo
         public static object New(string ObjId)
         {
             object obj;
-            KmCreateInst(ObjId, out obj);
+            try
+            {
+                KmCreateInst(ObjId, out obj);
+            }
+            catch (MarshalDirectiveException)
+            {
+                // Mono не маршалирует VARIANT: класс KM из сборки Interop.KM
+                obj = Activator.CreateInstance(typeof(KM.KmLiraDirectories).Assembly.GetType("KM." + ObjId.Substring(ObjId.IndexOf('.') + 1)));
+            }
             return obj;
         }
 

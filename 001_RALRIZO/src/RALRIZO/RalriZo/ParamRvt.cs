@@ -11,12 +11,14 @@ namespace RalriZo
     /// </summary>
     internal static class ParamRvt
     {
+        public const double FtToMm = 304.8;
+
         #region Статические методы
                 
         public static double FindFi(Element El)
         {
             double fFi = 0;
-            AnalyticalModel AnExem = ExportToLira.GetAnalyticalModel(El);
+            AnalyticalElement AnExem = ExportToLira.GetAnalyticalModel(El);
             if (AnExem != null) El = AnExem;
             return fFi + GetParamDbl(El, (BuiltInParameter)(-1150501));
         }

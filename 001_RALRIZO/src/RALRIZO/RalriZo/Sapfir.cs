@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using RalriZo.Exceptions;
+using Exceptions;
 
 /// <summary>
 /// Взаимодействие с САПФИР-ЖБ.

@@ -35,5 +35,6 @@ namespace RalriZo
     [DisplayName2("SETT_NAME_ISC_PARL_BARS_1_NODE")] k1Node,
     [DisplayName2("SETT_NAME_ISC_PARL_BARS_2_NODES")] k2Node,
     [DisplayName2("SETT_NAME_ISC_PARL_BARS_0_NODES")] k0Node,
+    [DisplayName2("SETT_NAME_ISC_PARL_BARS_1_NODE")] kRigidParlBars = k1Node,
   }
 }

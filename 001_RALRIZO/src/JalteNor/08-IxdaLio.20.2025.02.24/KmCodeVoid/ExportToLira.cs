@@ -11,7 +11,7 @@ namespace RalriZo
     using Autodesk.Revit.DB.ExtensibleStorage;
     using Autodesk.Revit.DB.Structure;
 
-    using KM = global::Km;
+    using KM = global::KM;
     using MathD = global::MathD;
 
     // Экспорт модели в формате Лира-САПР.
@@ -50,7 +50,7 @@ namespace RalriZo
             return true;
         }
 
-        private List<KM.KmBrepFacet> FindVerticalTriangles(AnalyticalModelSurface AnModSurf)
+        private List<KM.KmBrepFacet> FindVerticalTriangles(AnalyticalPanel AnModSurf)
         {
             if (AnModSurf == null)
             {
@@ -117,7 +117,7 @@ namespace RalriZo
             return res;
         }
 
-        private double FindRequiredTriangulationStep(AnalyticalModel AnMod)
+        private double FindRequiredTriangulationStep(AnalyticalElement AnMod)
         {
             double fStep = 0.0;
             Autodesk.Revit.DB.Parameter prm = AnMod.get_Parameter(ExportToLiraForm.m_s_GuidOptTriOpts);
@@ -138,7 +138,7 @@ namespace RalriZo
             string TriOpts = "";
             try
             {
-                TriOpts = ent.Get<string>(sch.GetField("TriOpts"), DisplayUnitType.DUT_UNDEFINED);
+                TriOpts = ent.Get<string>(sch.GetField("TriOpts"));
             }
             catch
             {
@@ -248,7 +248,7 @@ namespace RalriZo
             return null;
         }
 
-        private List<KM.KmBrepFacet> FindTriangStepSizeTriangles(AnalyticalModel AnMod)
+        private List<KM.KmBrepFacet> FindTriangStepSizeTriangles(AnalyticalElement AnMod)
         {
             Autodesk.Revit.DB.Options opts = new Autodesk.Revit.DB.Options();
             opts.DetailLevel = ViewDetailLevel.Fine;
@@ -285,10 +285,10 @@ namespace RalriZo
             return ResFacets;
         }
 
-        private LinkedList<KM.KmContour[]> FindCurvedConts(AnalyticalModel AnMod0, List<KM.KmUcs> Ucss, double fThickness)
+        private LinkedList<KM.KmContour[]> FindCurvedConts(AnalyticalElement AnMod0, List<KM.KmUcs> Ucss, double fThickness)
         {
             KM.KmGuessPlatesFromSurfParams GuessPrms = new KM.KmGuessPlatesFromSurfParams();
-            List<KM.KmBrepFacet> Facets = FindVerticalTriangles(AnMod0 as AnalyticalModelSurface);
+            List<KM.KmBrepFacet> Facets = FindVerticalTriangles(AnMod0 as AnalyticalPanel);
             GuessPrms.bIsVertical = -1;
             if (Facets == null || Facets.Count == 0)
             {
@@ -413,15 +413,15 @@ namespace RalriZo
             Transform RvtUcs0 = null;
             Transform RvtUcs1 = null;
             Element HostEl = GetDocument().GetElement(LnLd.HostElementId);
-            if (HostEl is AnalyticalModelStick)
+            if (HostEl is AnalyticalMember)
             {
-                AnalyticalModelStick HostSt = HostEl as AnalyticalModelStick;
+                AnalyticalMember HostSt = HostEl as AnalyticalMember;
                 RvtUcs0 = FindRvtUcsAtPoint(HostSt, new XYZ(Pt1M.x, Pt1M.y, Pt1M.z));
                 RvtUcs1 = FindRvtUcsAtPoint(HostSt, new XYZ(Pt2M.x, Pt2M.y, Pt2M.z));
             }
-            else if (HostEl is AnalyticalModelSurface)
+            else if (HostEl is AnalyticalPanel)
             {
-                AnalyticalModelSurface HostSur = HostEl as AnalyticalModelSurface;
+                AnalyticalPanel HostSur = HostEl as AnalyticalPanel;
                 RvtUcs0 = FindRvtUcsAtPoint(HostSur, new XYZ(Pt1M.x, Pt1M.y, Pt1M.z));
                 RvtUcs1 = FindRvtUcsAtPoint(HostSur, new XYZ(Pt2M.x, Pt2M.y, Pt2M.z));
             }
@@ -525,18 +525,18 @@ namespace RalriZo
             }
         }
 
-        private Transform FindRvtUcsAtPoint(AnalyticalModel El, XYZ Pt)
+        private Transform FindRvtUcsAtPoint(AnalyticalElement El, XYZ Pt)
         {
             Transform Tra = null;
             if (El != null)
             {
-                if (El is AnalyticalModelStick)
+                if (El is AnalyticalMember)
                 {
-                    Tra = (El as AnalyticalModelStick).GetLocalCoordinateSystem(Pt);   // при ошибке получить не удалось
+                    Tra = (El as AnalyticalMember).GetLocalCoordinateSystem(Pt);   // при ошибке получить не удалось
                 }
-                else if (El is AnalyticalModelSurface)
+                else if (El is AnalyticalPanel)
                 {
-                    Tra = (El as AnalyticalModelSurface).GetLocalCoordinateSystem(Pt)
+                    Tra = (El as AnalyticalPanel).GetLocalCoordinateSystem(Pt)
 ;
                 }
             }
@@ -544,7 +544,7 @@ namespace RalriZo
             return Tra;
         }
 
-        private KM.KmUcs FindUcsAtPoint(AnalyticalModel El, XYZ Pt)
+        private KM.KmUcs FindUcsAtPoint(AnalyticalElement El, XYZ Pt)
         {
             Autodesk.Revit.DB.Document Doc = GetDocument();
             KM.KmUcs Res = null;
@@ -583,7 +583,7 @@ namespace RalriZo
             }
             else if (PtLd.OrientTo == LoadOrientTo.HostLocalCoordinateSystem)
             {
-                Ucs = FindUcsAtPoint(HostEl as AnalyticalModel, PtLd.Point);
+                Ucs = FindUcsAtPoint(HostEl as AnalyticalElement, PtLd.Point);
                 bLcs = 1;
             }
 
