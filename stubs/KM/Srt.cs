@@ -133,6 +133,9 @@ namespace KM
             m_Recs.Clear();
             m_Recs.AddRange(SrtRecord.Read(FileName, out note));
             FileNote = note;
+            SrtRecord prof = m_Recs.FirstOrDefault(r => r.Kind != "STEEL");
+            if (prof != null)
+                ProfType = (SrtProfEnum)Enum.Parse(typeof(SrtProfEnum), prof.Kind);
             return true;
         }
 
@@ -216,6 +219,8 @@ namespace KM
         public void WriteFile(string FileName)
         {
             var lines = new List<string> { "# " + ProfNote + (ProfNorms != "" ? " (" + ProfNorms + ")" : "") + (SteelNote != "" ? " " + SteelNote : ""), "NOTE " + FileNote };
+            if (lines[0] == "# ")
+                lines.RemoveAt(0);
             lines.AddRange(m_Recs.Select(r => r.ToString()));
             string path = SrtRecord.Path(FileName);
             Directory.CreateDirectory(Path.GetDirectoryName(path));

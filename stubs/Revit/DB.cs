@@ -522,7 +522,7 @@ namespace Autodesk.Revit.DB
         public FilteredElementCollector WhereElementIsNotElementType() { m_Els = m_Els.Where(e => !(e is ElementType)).ToList(); return this; }
         public FilteredElementCollector UnionWith(FilteredElementCollector other) { m_Els = m_Els.Union(other.m_Els).OrderBy(e => e.Id).ToList(); return this; }
         public IList<Element> ToElements() { return m_Els.ToList(); }
-        public IEnumerator<Element> GetEnumerator() { return m_Els.GetEnumerator(); }
+        public IEnumerator<Element> GetEnumerator() { return m_Els.ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 

@@ -1,5 +1,6 @@
 // Stand-in for the Revit 2024 structural API (Autodesk.Revit.DB.Structure): analytical members and panels
 // with their physical associations, load cases, loads and boundary conditions.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -20,7 +21,14 @@ namespace Autodesk.Revit.DB.Structure
         internal Curve m_Curve;
         public ElementId SectionTypeId { get; internal set; } = ElementId.InvalidElementId;
         public Curve GetCurve() { return m_Curve; }
-        public override Transform GetTransform() { return Transform.Along(m_Curve.GetEndPoint(0), m_Curve.GetEndPoint(1) - m_Curve.GetEndPoint(0)); }
+        // x along the member, y and z turned about it by the section's rotation
+        public override Transform GetTransform()
+        {
+            Transform t = Transform.Along(m_Curve.GetEndPoint(0), m_Curve.GetEndPoint(1) - m_Curve.GetEndPoint(0));
+            double a = get_Parameter((BuiltInParameter)(-1150501)).AsDouble();
+            XYZ y = t.BasisY * Math.Cos(a) + t.BasisZ * Math.Sin(a);
+            return new Transform { Origin = t.Origin, BasisX = t.BasisX, BasisY = y, BasisZ = t.BasisX.CrossProduct(y) };
+        }
 
         public Transform GetLocalCoordinateSystem(XYZ point)
         {
