@@ -35,6 +35,13 @@ namespace RevitHost
             Directory.CreateDirectory(Path.Combine(Dir, "Data"));
         }
 
+        // Windows' folder, which holds explorer.exe, on the PATH
+        public static void SetUpWindows()
+        {
+            string win = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Windows");
+            Environment.SetEnvironmentVariable("PATH", win + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH"));
+        }
+
         // the add-in's assembly and its application class, as the manifest names them (paths relative to it)
         public static IExternalApplication LoadAddIn(string AddinFile, out Assembly Asm)
         {
@@ -63,7 +70,15 @@ namespace RevitHost
         {
             var cmd = (IExternalCommand)Asm.CreateInstance(ClassName);
             Message = "";
-            return cmd.Execute(new ExternalCommandData(App), ref Message, new ElementSet());
+            try
+            {
+                return cmd.Execute(new ExternalCommandData(App), ref Message, new ElementSet());
+            }
+            catch (Exception e)   // Revit shows what a command throws, and the command fails
+            {
+                Message = e.Message;
+                return Result.Failed;
+            }
         }
 
         // the message loop while a form is open; Presses are done one a tick, then the forms left are printed and closed
@@ -155,6 +170,7 @@ namespace RevitHost
             string command = args.Length > 1 && !args[1].StartsWith("--") ? args[1] : null;
 
             Host.SetUpLira(Path.GetFullPath(Opt("--lira", AppDomain.CurrentDomain.BaseDirectory)));
+            Host.SetUpWindows();
             Assembly asm;
             IExternalApplication app = Host.LoadAddIn(Opt("--addin", "RalriZo.addin"), out asm);
             var ctl = new UIControlledApplication();

@@ -110,7 +110,7 @@ namespace RalriZo
                 if (bDemoVersion)
                     strRegKey += @" (Study Version)";
                 strRegKey += @"\Settings";
-                string strSapfirDir = (string)Registry.GetValue(strRegKey, "RootDirectory", "");
+                string strSapfirDir = (string)Registry.GetValue(strRegKey, "RootDirectory", "") ?? "";
 
                 if (strSapfirDir != "")
                 {
