@@ -16,7 +16,6 @@ namespace Autodesk.Revit.DB
 
         public ElementId(long id) { Value = id; }
         public ElementId(int id) { Value = id; }
-        public ElementId(BuiltInCategory id) { Value = (long)id; }
 
         public long Value { get; }
 
@@ -265,7 +264,7 @@ namespace Autodesk.Revit.DB
 
     public class Category
     {
-        internal Category(BuiltInCategory id, string name) { Id = new ElementId(id); Name = name; }
+        internal Category(BuiltInCategory id, string name) { Id = new ElementId((long)id); Name = name; }
         public ElementId Id { get; }
         public string Name { get; }
     }
@@ -384,11 +383,6 @@ namespace Autodesk.Revit.DB
     public class Grid : Element
     {
         public Curve Curve { get; internal set; }
-    }
-
-    public class Level : Element
-    {
-        public double Elevation { get; internal set; }
     }
 
     public class Group : Element

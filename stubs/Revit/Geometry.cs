@@ -61,7 +61,6 @@ namespace Autodesk.Revit.DB
         public XYZ Origin { get; internal set; } = XYZ.Zero;
         public XYZ XVec { get; internal set; } = XYZ.BasisX;
         public XYZ YVec { get; internal set; } = XYZ.BasisY;
-        public XYZ Normal { get { return XVec.CrossProduct(YVec); } }
     }
 
     public class BoundingBoxXYZ
@@ -96,7 +95,6 @@ namespace Autodesk.Revit.DB
         public abstract XYZ GetEndPoint(int i);
         public abstract XYZ Evaluate(double parameter, bool normalized);
         public abstract IList<XYZ> Tessellate();
-        public double Length { get { var p = Tessellate(); return Enumerable.Range(1, p.Count - 1).Sum(i => p[i].DistanceTo(p[i - 1])); } }
         internal override IEnumerable<XYZ> Points() { return Tessellate(); }
     }
 
@@ -104,7 +102,6 @@ namespace Autodesk.Revit.DB
     {
         XYZ m_P0, m_P1;
         public static Line CreateBound(XYZ p0, XYZ p1) { return new Line { m_P0 = p0, m_P1 = p1 }; }
-        public XYZ Direction { get { return (m_P1 - m_P0).Normalize(); } }
         public override XYZ GetEndPoint(int i) { return i == 0 ? m_P0 : m_P1; }
         public override XYZ Evaluate(double t, bool normalized) { return m_P0 + (m_P1 - m_P0) * (normalized ? t : t / m_P0.DistanceTo(m_P1)); }
         public override IList<XYZ> Tessellate() { return new List<XYZ> { m_P0, m_P1 }; }
