@@ -7,6 +7,7 @@ namespace LiraCADlib
 {
     [ComImport]
     [Guid("11361B05-D4ED-4DBD-8570-D4B3C074DDE2")]
+    [TypeIdentifier]
     public interface IAutoDocument
     {
         [DispId(1)]
@@ -100,6 +101,7 @@ namespace LiraCADlib
 
     [ComImport]
     [Guid("CFD9BAF0-E497-4297-9F36-124EE1E6CE07")]
+    [TypeIdentifier]
     public interface IAutoFactory
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -115,6 +117,7 @@ namespace LiraCADlib
 
     [ComImport]
     [Guid("11784222-79FC-44B9-8600-B22195879973")]
+    [TypeIdentifier]
     public interface IAutoEngine
     {
         [MethodImpl(MethodImplOptions.InternalCall)]
@@ -125,6 +128,7 @@ namespace LiraCADlib
 
     [ComImport]
     [Guid("495CA34D-BC4E-4B7B-8736-E2B28EBF6285")]
+    [TypeIdentifier]
     public interface IAutoProject
     {
         [DispId(2)]
@@ -187,6 +191,7 @@ namespace LiraCADlib
 
     [ComImport]
     [Guid("1F7FC094-D8CC-417C-ABD7-E4C4641AE798")]
+    [TypeIdentifier]
     public interface IAutoStorey
     {
         [DispId(2)]

@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
-using RalriZo.Exceptions;
+using Exceptions;
 
 /// <summary>
 /// Взаимодействие с САПФИР-ЖБ.
@@ -110,7 +110,7 @@ namespace RalriZo
                 if (bDemoVersion)
                     strRegKey += @" (Study Version)";
                 strRegKey += @"\Settings";
-                string strSapfirDir = (string)Registry.GetValue(strRegKey, "RootDirectory", "");
+                string strSapfirDir = (string)Registry.GetValue(strRegKey, "RootDirectory", "") ?? "";
 
                 if (strSapfirDir != "")
                 {
