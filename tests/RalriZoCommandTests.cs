@@ -93,7 +93,7 @@ namespace Tests
             UIApplication app;
             // .S2L through SAPFIR: the helper files are written, then SAPFIR can't be activated
             string log = RalriZoExportTests.Export(RalriZoRulesTests.Sample, out app, "buttonExport1");
-            Assert.Contains("Message: Export to LIRA-SAPR: Unexpected error: Unmanaged activation is not supported", log);
+            Assert.Contains("Message: Export to LIRA-SAPR: Unexpected error: SAPFIR could not be started.", log);
             string ini = Directory.GetFiles(Path.GetTempPath(), "*.tmp").Where(f => File.GetLastWriteTime(f) >= start)
                 .Select(f => File.ReadAllText(f, Encoding.Unicode)).First(t => t.StartsWith("[KmImport]"));
             Assert.Contains("Mode = PassModelFromRevit", ini);

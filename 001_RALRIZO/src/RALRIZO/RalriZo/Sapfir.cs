@@ -157,9 +157,9 @@ namespace RalriZo
             // создание экземпляра программы САПФИР на основе типа ID
             if (SapfirApp == null)
             {
-                Type t = Type.GetTypeFromProgID(strSapfirProgId);
                 try
                 {
+                    Type t = Type.GetTypeFromProgID(strSapfirProgId);
                     SapfirApp = System.Activator.CreateInstance(t);
                 }
                 catch
