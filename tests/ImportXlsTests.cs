@@ -108,9 +108,45 @@ namespace Tests
             Assert.Equal(TM.TM_LOAD_2, loads["M1"].Type);
             Assert.Equal(new[] { 1.35 }, engine.App.Document.LoadCombinations.Single().Factors);
 
+            // SAF gives kN: a document in tonnes takes them unscaled
             engine = Import("sample.xlsx", out made, 1);
             Model f1 = engine.TempProject.Storeys[1].Models.Single(m => (string)m["M_NAME"] == "F1");
-            Assert.Equal(-10 * TM.koefTsForLoad, (double)((object[])f1["M_LOAD"])[2], 9);
+            Assert.Equal(-10.0, (double)((object[])f1["M_LOAD"])[2], 9);
+        }
+
+        // vectors.xlsx: the sample with a General section, loads and moments along vectors, and a beam on an unknown segment listed first
+        [Fact]
+        public void GeneralSectionTakesTheSafPolygon()
+        {
+            Engine engine = Import("vectors.xlsx", out int made);
+            Model section = engine.App.Document.Library[2];
+            Assert.Equal(new[] { -0.075, 0.105, 0, -0.175, 0.005, 0, 0.175, 0.005, 0, 0.075, 0.105, 0 }, Xyz(section.Contours.Single()).Select(v => Math.Round(v, 9)));
+            Model column = engine.TempProject.Storeys[0].Models.Single(m => m.Type == TM.T_COLUMN && Xyz(m)[0] == 6);
+            Assert.Equal(3, column["M_SECT"]);
+            Assert.Equal(engine.App.Document.Materials["C25/30"], column["M_MATERIAL"]);
+        }
+
+        [Fact]
+        public void VectorsBelongToTheirOwnRowAndReachTheLoad()
+        {
+            Engine engine = Import("vectors.xlsx", out int made);
+            var loads = engine.TempProject.Storeys[1].Models.Where(m => m["M_LOADCASE"] != null).ToDictionary(m => (string)m["M_NAME"]);
+            Assert.Equal(new object[] { 0.0, 0.0, 2.0 }, loads["M1"]["M_LOAD"]);
+            Assert.Equal(new object[] { 0.0, 3.0, 0.0 }, loads["M2"]["M_LOAD"]);
+            Assert.Equal(new object[] { 0.0, 0.0, 0.0 }, loads["M3"]["M_LOAD"]); // direction Vector, no vector of its own
+            Assert.Equal(new object[] { 4.0, 0.0, 0.0, 4.0, 0.0, 0.0 }, loads["CM1"]["M_LOAD"]);
+            Assert.Equal(new object[] { 0.0, 0.0, -5.0, 0.0, 0.0, -5.0 }, loads["L2"]["M_LOAD"]);
+        }
+
+        [Fact]
+        public void MemberOnAnUnknownSegmentIsSkippedAndTheRestIsBuilt()
+        {
+            Engine engine = Import("vectors.xlsx", out int made);
+            Model beam = engine.TempProject.Storeys[1].Models.Single(m => m.Type == TM.T_BEAM);
+            Assert.Equal(beam["M_ID"], SAFComponents.GetIDCurveMemberByName("B1"));
+            Assert.Equal(0x0F << 8, beam["M_HINGE_END"]);
+            Assert.Single(engine.TempProject.Storeys[0].Models.Single(m => m.Type == TM.T_WALL).Holes);
+            Assert.Equal(0, engine.App.Document.OpenUndoGroups);
         }
 
         [Fact]
@@ -156,7 +192,7 @@ namespace Tests
             Assert.Equal(new[] { 0.2, 0.25 }, ServiceFun.GetDoubleArray("N1:200; N2:250", true, nodes));
             Assert.Equal(new[] { "N1", "N2" }, nodes);
             Assert.Equal(new[] { 1.5, 2.0 }, ServiceFun.GetDoubleArray("1,5; 2"));
-            Assert.Equal(new[] { 300.0, 0.0 }, ServiceFun.GetDoubleArrayArray("(0; 0); (300; 0)")[1]);
+            Assert.Equal(new[] { -175.0, 5.0 }, ServiceFun.GetDoubleArrayArray("-75.0; 105.0| -175.0; 5.0| 175.0; 5.0")[1]);
             Assert.Equal(0x0000FFL, ServiceFun.HexToRGB("#FF0000"));
             Assert.Equal(0xFF0000L, ServiceFun.HexToRGB("#FF0000FF"));
         }

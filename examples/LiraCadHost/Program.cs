@@ -61,7 +61,11 @@ static class Program
             Console.WriteLine("  " + m.Key + " " + m.Value);
         Console.WriteLine("sections (project library):");
         foreach (Model s in doc.Library)
+        {
             Console.WriteLine("  " + string.Join(", ", s.Params.Select(p => p.Key + "=" + Num(p.Value))));
+            foreach (Model c in s.Contours)
+                Console.WriteLine("    contour " + Points(c.Points));
+        }
         Console.WriteLine("load cases:");
         for (int i = 0; i < doc.LoadCases.Count; i++)
             Console.WriteLine("  " + (i + 1) + " " + doc.LoadCases[i].Name);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Linq;
 using System.Text.RegularExpressions;
 
 namespace ImportXLS
@@ -31,12 +30,21 @@ namespace ImportXLS
         /// <summary> "N1; N2" -> { "N1", "N2" } </summary>
         public static string[] GetArrayStr(string val)
         {
-            return val.Split(';').Select(s => s.Trim()).Where(s => s != "").ToArray();
+            List<string> list = new List<string>();
+            foreach (string s in val.Split(';'))
+            {
+                if (s.Trim() != "")
+                    list.Add(s.Trim());
+            }
+            return list.ToArray();
         }
 
         public static List<int> GetArrayInt(string val)
         {
-            return GetArrayStr(val).Select(s => (int)ConvertToDouble(s)).ToList();
+            List<int> list = new List<int>();
+            foreach (string s in GetArrayStr(val))
+                list.Add((int)ConvertToDouble(s));
+            return list;
         }
 
         /// <summary> "200; 250" или "N1:200; N2:250" (имена узлов в nodes); inMm - значения в мм перевести в м </summary>
@@ -54,15 +62,25 @@ namespace ImportXLS
             return list;
         }
 
-        /// <summary> "(0; 0); (300; 0); (300; 500)" -> точки </summary>
+        /// <summary> контур SAF "-75.0; 105.0| -175.0; 5.0| 175.0; 5.0" -> вершины (y; z) </summary>
         public static List<List<double>> GetDoubleArrayArray(string val)
         {
-            return Regex.Matches(val, @"\(([^)]*)\)").Cast<Match>().Select(m => GetDoubleArray(m.Groups[1].Value)).ToList();
+            List<List<double>> list = new List<List<double>>();
+            foreach (string s in val.Split('|'))
+            {
+                List<double> pnt = GetDoubleArray(s);
+                if (pnt.Count > 0)
+                    list.Add(pnt);
+            }
+            return list;
         }
 
         public static List<SAFComponents.SSystemLine> GetSSystemLineArray(string val)
         {
-            return GetArrayStr(val).Select(SAFComponents.GetSSystemLine).ToList();
+            List<SAFComponents.SSystemLine> list = new List<SAFComponents.SSystemLine>();
+            foreach (string s in GetArrayStr(val))
+                list.Add(SAFComponents.GetSSystemLine(s));
+            return list;
         }
 
         /// <summary> "#RRGGBB" или "#AARRGGBB" -> COLORREF (0x00BBGGRR) </summary>
@@ -82,7 +100,7 @@ namespace ImportXLS
 
         public static bool IsStringInArray(string[] arr, string val)
         {
-            return arr.Contains(val);
+            return Array.IndexOf(arr, val) >= 0;
         }
 
         public static bool IsStringInList(List<string> list, string val)
@@ -93,13 +111,13 @@ namespace ImportXLS
         /// <summary> "марка стали; файл сталей .steels.srt" </summary>
         public static List<string> GetParamSteelMaterial(string val)
         {
-            return GetArrayStr(val).ToList();
+            return new List<string>(GetArrayStr(val));
         }
 
         /// <summary> "профиль; файл сортамента" </summary>
         public static List<string> GetParamSteelSection(string val)
         {
-            return GetArrayStr(val).ToList();
+            return new List<string>(GetArrayStr(val));
         }
     }
 }

@@ -199,7 +199,7 @@ namespace ImportXLS
             if (AutoDocument != null)
             {
                 int flgLU = AutoDocument["LoadUnit"];
-                int flgLoadUnit = flgLU; // 0 - kN, kN*m; 1 - т, т*м
+                int flgLoadUnit = 0; // kN, kN*m
                 cnt = cnt + MakePointLoadsFree(pSapApp, AutoDocument, pProj, flgLoadUnit);
                 cnt = cnt + MakePointLoads(pSapApp, AutoDocument, pProj, FC, flgLoadUnit);
                 cnt = cnt + MakeCurveLoadsFree(pSapApp, AutoDocument, pProj, FC, flgLoadUnit);
@@ -304,7 +304,7 @@ namespace ImportXLS
                                 AutoModel pModel = CreateCurveLoad(pStorey, Pl, curNode.Name, curNode.Direction, flgLoadUnit,
                                     curNode.Value1, curNode.Value2,
                                     curNode.LoadCase,
-                                    curNode.Id, curNode.ListParam, 0, curNode.CoordinateSystem);
+                                    curNode.Id, curNode.ListParam, 0, curNode.CoordinateSystem, curNode.Vector1, curNode.Vector2);
                                 if (pModel != null)
                                 {
                                     cnt++;

@@ -1,5 +1,6 @@
 #!/usr/bin/env python3
-"""Writes sample.xlsx (the SAF sample beside this script) and the tests' workbook with an unknown sheet.
+"""Writes sample.xlsx (the SAF sample beside this script) and the tests' workbooks: one with an unknown sheet, and
+vectors.xlsx (a General section, vector loads and moments, a member with a segment the reader does not know).
 The sheets are plain SpreadsheetML with inline strings; run it again after changing a sheet here."""
 import os, zipfile
 from xml.sax.saxutils import escape
@@ -94,3 +95,20 @@ here = os.path.dirname(os.path.abspath(__file__))
 write(os.path.join(here, "sample.xlsx"), SAMPLE)
 write(os.path.join(here, "..", "..", "..", "tests", "data", "saf", "unknown-sheet.xlsx"),
       [("Notes", [["Name", "Text"], ["a", "not a SAF sheet"]]), SAMPLE[2]])
+
+# the sample with a General section (SAF polygon), moments and a curve load along vectors, and a beam on an arc listed first
+VECTORS = [sh for sh in SAMPLE if sh[0] not in ("StructuralCrossSection", "StructuralCurveMember", "StructuralCurveAction", "StructuralPointMoment")] + [
+    ("StructuralCrossSection", SAMPLE[4][1] + [["G1", "C25/30", "General", "General", "", "Shape1", "", "cs3"]]),
+    ("CompositeShapeDef", [["Name", "Material name #1", "Polygon contour #1 [mm]"],
+                           ["Shape1", "C25/30", "-75.0; 105.0| -175.0; 5.0| 175.0; 5.0| 75.0; 105.0"]]),
+    ("StructuralCurveMember", [SAMPLE[6][1][0], ["B0", "Beam", "IPE200", "N6; N7", "Circular arc", "N6", "N7", 4, "cm0"]] + SAMPLE[6][1][1:] +
+        [["C2", "Column", "G1", "N2; N6", "Line", "N2", "N6", 3, "cm3"]]),
+    ("StructuralCurveAction", [["Name", "Type", "Force action", "Distribution", "Direction", "Value 1 [kN/m]", "Vector 1 (X; Y; Z)", "Member", "Load case", "Id"],
+                               ["L2", "Force", "On beam", "Uniform", "Vector", -5, "0; 0; 1", "B1", "LC1", "ca2"]]),
+    ("StructuralPointMoment", [["Name", "Direction", "Force action", "Reference node", "Value [kNm]", "Vector (X; Y; Z)", "Load case", "Id"],
+                               ["M1", "Vector", "In node", "N7", 2, "0; 0; 1", "LC1", "pm1"], ["M2", "My", "In node", "N8", 3, "", "LC1", "pm2"],
+                               ["M3", "Vector", "In node", "N5", 1, "", "LC1", "pm3"]]),
+    ("StructuralCurveMoment", [["Name", "Force action", "Distribution", "Direction", "Value 1 [kNm/m]", "Vector 1 (X; Y; Z)", "Member", "Load case", "Id"],
+                               ["CM1", "On beam", "Uniform", "Vector", 4, "1; 0; 0", "B1", "LC1", "cmo1"]]),
+]
+write(os.path.join(here, "..", "..", "..", "tests", "data", "saf", "vectors.xlsx"), VECTORS)

@@ -39,24 +39,65 @@ namespace ImportXLS
         }
 
         // точки в системе этажа: z от отметки этажа
-        static object[] StoreyPoints(IEnumerable<double> xyz, IAutoStorey pStorey)
+        static object[] StoreyPoints(double[] xyz, IAutoStorey pStorey)
         {
             double z1 = StoreyLevel(pStorey);
-            return xyz.Select((v, i) => (object)(i % 3 == 2 ? v - z1 : v)).ToArray();
+            object[] pnt = new object[xyz.Length];
+            for (int i = 0; i < xyz.Length; i++)
+                pnt[i] = i % 3 == 2 ? xyz[i] - z1 : xyz[i];
+            return pnt;
         }
 
-        static IEnumerable<double> LinePoints(AutoPolyLine pLn)
+        static double[] LinePoints(AutoPolyLine pLn)
         {
             object pnt = new object[] { 0 };
             pLn.GetPoints(ref pnt);
-            return ((object[])pnt).Select(Convert.ToDouble);
+            object[] mass = (object[])pnt;
+            double[] xyz = new double[mass.Length];
+            for (int i = 0; i < mass.Length; i++)
+                xyz[i] = Convert.ToDouble(mass[i]);
+            return xyz;
+        }
+
+        // наименьшая отметка точек
+        static double MinZ(double[] xyz)
+        {
+            double z = xyz[2];
+            for (int i = 5; i < xyz.Length; i += 3)
+                z = Math.Min(z, xyz[i]);
+            return z;
+        }
+
+        // этаж линии по её нижней точке; линия без точек (неизвестный сегмент) - без этажа
+        static IAutoStorey LineStorey(IAutoDocument AutoDocument, IAutoProject pProj, AutoPolyLine Pl)
+        {
+            IAutoStorey pStorey = null;
+            if (Pl != null)
+            {
+                object box = new object[] { 0 };
+                Pl.GetBox(ref box);
+                object[] mass = (object[])box;
+                if (mass.Count() > 3)
+                    pStorey = Sapfir.GetStorey(AutoDocument, pProj, Convert.ToDouble(mass[2]));
+            }
+            return pStorey;
+        }
+
+        // отрезок между двумя узлами
+        static double[] NodesPoints(string node1, string node2)
+        {
+            double[] cd1 = SAFComponents.GetCoordsByName(node1);
+            double[] cd2 = SAFComponents.GetCoordsByName(node2);
+            if (cd1.Length < 3 || cd2.Length < 3) return new double[0];
+            return new double[] { cd1[0], cd1[1], cd1[2], cd2[0], cd2[1], cd2[2] };
         }
 
         // узлы стержня: начало и конец
         static double[] MemberPoints(SAFComponents.StructuralCurveMember member)
         {
-            string[] nodes = member.BeginNode != "" ? new[] { member.BeginNode, member.EndNode } : new[] { member.Nodes.First(), member.Nodes.Last() };
-            return nodes.SelectMany(SAFComponents.GetCoordsByName).ToArray();
+            if (member.BeginNode != "")
+                return NodesPoints(member.BeginNode, member.EndNode);
+            return NodesPoints(member.Nodes[0], member.Nodes[member.Nodes.Length - 1]);
         }
 
         // кромка 2D элемента (нумерация с 1): отрезок между его узлами
@@ -66,7 +107,17 @@ namespace ImportXLS
             if (item < 0) return new double[0];
             string[] nodes = SAFComponents.ListStructuralSurfaceMember[item].Nodes;
             int i = Math.Max(edge, 1) - 1;
-            return SAFComponents.GetCoordsByName(nodes[i % nodes.Length]).Concat(SAFComponents.GetCoordsByName(nodes[(i + 1) % nodes.Length])).ToArray();
+            return NodesPoints(nodes[i % nodes.Length], nodes[(i + 1) % nodes.Length]);
+        }
+
+        private static int GetItemStructuralCurveMemberByName(string name)
+        {
+            int nCount = SAFComponents.ListStructuralCurveMember.Count();
+            for (int i = 0; i < nCount; i++)
+            {
+                if (SAFComponents.ListStructuralCurveMember[i].Name == name) return i;
+            }
+            return -1;
         }
 
         static int ModelID(AutoModel pMod)
@@ -87,17 +138,23 @@ namespace ImportXLS
         }
 
         // связь (опора) по точке или линии
-        static AutoModel NewSupport(IAutoDocument AutoDocument, IAutoProject pProj, double[] xyz, string name, int bits, params double[] stiffness)
+        static AutoModel NewSupport(IAutoDocument AutoDocument, IAutoProject pProj, double[] xyz, string name, int bits, params object[] stiffness)
         {
-            if (xyz.Length < 3) return null;
-            IAutoStorey pStorey = Sapfir.GetStorey(AutoDocument, pProj, xyz.Where((v, i) => i % 3 == 2).Min());
-            AutoModel pMod = pStorey == null ? null : pStorey.NewModel(TM.T_OTHER) as AutoModel;
-            if (pMod != null)
+            AutoModel pMod = null;
+            if (xyz.Length >= 3)
             {
-                pMod.SetGlbContour(StoreyPoints(xyz, pStorey));
-                pMod["M_NAME"] = name;
-                pMod["M_BOND"] = bits;
-                pMod["M_STIFFNESS"] = stiffness.Cast<object>().ToArray();
+                IAutoStorey pStorey = Sapfir.GetStorey(AutoDocument, pProj, MinZ(xyz));
+                if (pStorey != null)
+                {
+                    pMod = pStorey.NewModel(TM.T_OTHER) as AutoModel;
+                    if (pMod != null)
+                    {
+                        pMod.SetGlbContour(StoreyPoints(xyz, pStorey));
+                        pMod["M_NAME"] = name;
+                        pMod["M_BOND"] = bits;
+                        pMod["M_STIFFNESS"] = stiffness;
+                    }
+                }
             }
             return pMod;
         }
@@ -115,24 +172,35 @@ namespace ImportXLS
             bool flgSymm;
             pMod["M_ANGLE"] = getAngleCurveMemberByParam(pMod.GetMatrix(), vectPos, member.Coordinate, member.LCS, member.LCSRotation, param, out flgSymm, beam);
             SetGroupParam(pMod, member.ListParam);
-            SAFComponents.ListCurveMember.Add(new SAFComponents.MapCurveMember { NameObj = member.Name, IDObj = ModelID(pMod), TypeObj = member.Type, ListNodes = member.InternalNodesAll });
+            SAFComponents.MapCurveMember map = new SAFComponents.MapCurveMember();
+            map.NameObj = member.Name;
+            map.IDObj = ModelID(pMod);
+            map.TypeObj = member.Type;
+            map.ListNodes = member.InternalNodesAll;
+            SAFComponents.ListCurveMember.Add(map);
         }
 
         static int MakeColumns(IApplication pSapApp, IAutoDocument AutoDocument, IAutoProject pProj)
         {
             int cnt = 0;
-            foreach (SAFComponents.StructuralCurveMember member in SAFComponents.ListStructuralCurveMember.Where(m => m.Type == TM.T_COLUMN).ToList())
+            int cntAll = SAFComponents.ListStructuralCurveMember.Count();
+            for (int i = 0; i < cntAll; i++)
             {
-                double[] axis = MemberPoints(member);
-                if (axis.Length < 6) continue;
-                IAutoStorey pStorey = Sapfir.GetStorey(AutoDocument, pProj, Math.Min(axis[2], axis[5]));
-                AutoModel pMod = pStorey == null ? null : pStorey.NewModel(TM.T_COLUMN) as AutoModel;
-                if (pMod == null) continue;
-                pMod.SetGlbContour(StoreyPoints(axis, pStorey));
-                SetCurveMember(pMod, member, axis, false);
-                cnt++;
-                TM.curElem++;
-                if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                SAFComponents.StructuralCurveMember member = SAFComponents.ListStructuralCurveMember[i];
+                if (member.Type == TM.T_COLUMN)
+                {
+                    double[] axis = MemberPoints(member);
+                    IAutoStorey pStorey = axis.Length < 6 ? null : Sapfir.GetStorey(AutoDocument, pProj, Math.Min(axis[2], axis[5]));
+                    AutoModel pMod = pStorey == null ? null : pStorey.NewModel(TM.T_COLUMN) as AutoModel;
+                    if (pMod != null)
+                    {
+                        pMod.SetGlbContour(StoreyPoints(axis, pStorey));
+                        SetCurveMember(pMod, member, axis, false);
+                        cnt++;
+                        TM.curElem++;
+                        if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    }
+                }
             }
             return cnt;
         }
@@ -140,21 +208,25 @@ namespace ImportXLS
         static int MakeBeams(IApplication pSapApp, IAutoDocument AutoDocument, IAutoProject pProj, IAutoFactory FC)
         {
             int cnt = 0;
-            foreach (SAFComponents.StructuralCurveMember member in SAFComponents.ListStructuralCurveMember.Where(m => m.Type != TM.T_COLUMN).ToList())
+            int cntAll = SAFComponents.ListStructuralCurveMember.Count();
+            for (int i = 0; i < cntAll; i++)
             {
-                AutoPolyLine pLn = GetAxisLineByParam(FC, member.Segments, member.CntPointsForSegment, member.Nodes, member.Name);
-                double[] axis = MemberPoints(member);
-                if (pLn == null || axis.Length < 6) continue;
-                object box = new object[] { 0 };
-                pLn.GetBox(ref box);
-                IAutoStorey pStorey = Sapfir.GetStorey(AutoDocument, pProj, Convert.ToDouble(((object[])box)[2]));
-                AutoModel pMod = pStorey == null ? null : pStorey.NewModel(TM.T_BEAM) as AutoModel;
-                if (pMod == null) continue;
-                pMod.SetGlbContour(StoreyPoints(LinePoints(pLn), pStorey));
-                SetCurveMember(pMod, member, axis, true);
-                cnt++;
-                TM.curElem++;
-                if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                SAFComponents.StructuralCurveMember member = SAFComponents.ListStructuralCurveMember[i];
+                if (member.Type != TM.T_COLUMN)
+                {
+                    AutoPolyLine pLn = GetAxisLineByParam(FC, member.Segments, member.CntPointsForSegment, member.Nodes, member.Name);
+                    double[] axis = MemberPoints(member);
+                    IAutoStorey pStorey = LineStorey(AutoDocument, pProj, pLn);
+                    AutoModel pMod = pStorey == null || axis.Length < 6 ? null : pStorey.NewModel(TM.T_BEAM) as AutoModel;
+                    if (pMod != null)
+                    {
+                        pMod.SetGlbContour(StoreyPoints(LinePoints(pLn), pStorey));
+                        SetCurveMember(pMod, member, axis, true);
+                        cnt++;
+                        TM.curElem++;
+                        if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    }
+                }
             }
             return cnt;
         }
@@ -164,7 +236,7 @@ namespace ImportXLS
         // перекрытие: отметка и площадь для этажей по перекрытиям
         static void FindLevelSlab(SAFComponents.StructuralSurfaceMember element, IAutoFactory FC, AutoPolyLine pLn, double nz, IApplication pSapApp)
         {
-            double[] xyz = LinePoints(pLn).ToArray();
+            double[] xyz = LinePoints(pLn);
             int n = xyz.Length / 3;
             double square = 0;
             for (int i = 0; i < n; i++)
@@ -173,7 +245,10 @@ namespace ImportXLS
                 square += xyz[3 * i] * xyz[3 * j + 1] - xyz[3 * j] * xyz[3 * i + 1];
             }
             square = Math.Abs(square / 2 / nz);
-            SAFComponents.ListSlabs.Add(new SAFComponents.MapSlabs { PosZ = xyz.Where((v, i) => i % 3 == 2).Min(), Square = square });
+            SAFComponents.MapSlabs slab = new SAFComponents.MapSlabs();
+            slab.PosZ = MinZ(xyz);
+            slab.Square = square;
+            SAFComponents.ListSlabs.Add(slab);
             if (TM.minSlabSquare == 0.0 || square < TM.minSlabSquare) TM.minSlabSquare = square;
             if (square > TM.maxSlabSquare) TM.maxSlabSquare = square;
         }
@@ -188,7 +263,12 @@ namespace ImportXLS
             pMod["M_MATERIAL"] = SAFComponents.GetMaterialByName(element.NameMaterial);
             pMod["M_ECCENTRICITY"] = element.StructuralZEccentricity;
             SetGroupParam(pMod, element.ListParam);
-            SAFComponents.ListSurfaceMember.Add(new SAFComponents.MapSurfaceMember { NameObj = element.Name, IDObj = ModelID(pMod), TypeObj = type, ListNodes = element.InternalNodesAll });
+            SAFComponents.MapSurfaceMember map = new SAFComponents.MapSurfaceMember();
+            map.NameObj = element.Name;
+            map.IDObj = ModelID(pMod);
+            map.TypeObj = type;
+            map.ListNodes = element.InternalNodesAll;
+            SAFComponents.ListSurfaceMember.Add(map);
             TM.curElem++;
             PutDisplayStatusProgressMakeModel(pSapApp);
             return 1;
@@ -249,7 +329,7 @@ namespace ImportXLS
             double[] v = new double[3];
             if (dir == SAFComponents.SLoadDirection.Vector && vector != null)
             {
-                double len = Math.Sqrt(vector.Sum(c => c * c));
+                double len = Math.Sqrt(vector[0] * vector[0] + vector[1] * vector[1] + vector[2] * vector[2]);
                 for (int i = 0; i < 3 && len > 0; i++) v[i] = value * vector[i] / len;
             }
             else if (dir != SAFComponents.SLoadDirection.undefined && dir != SAFComponents.SLoadDirection.Vector)
@@ -258,14 +338,17 @@ namespace ImportXLS
         }
 
         // нагрузка: значения в кН (кН*м) или при unit == 1 в т (т*м), номер загружения
-        static AutoModel NewLoad(IAutoStorey pStorey, int type, object[] points, IEnumerable<double> values, int unit, string loadCase, string name, string id, List<string> param)
+        static AutoModel NewLoad(IAutoStorey pStorey, int type, object[] points, List<double> values, int unit, string loadCase, string name, string id, List<string> param)
         {
             AutoModel pMod = pStorey.NewModel(type) as AutoModel;
             if (pMod != null)
             {
                 double k = unit == 1 ? TM.koefTsForLoad : 1.0;
+                object[] load = new object[values.Count];
+                for (int i = 0; i < values.Count; i++)
+                    load[i] = values[i] * k;
                 pMod.SetGlbContour(points);
-                pMod["M_LOAD"] = values.Select(v => (object)(v * k)).ToArray();
+                pMod["M_LOAD"] = load;
                 pMod["M_LOADCASE"] = SAFComponents.GetLoadCaseByName(loadCase);
                 pMod["M_NAME"] = name;
                 pMod["M_SAF_ID"] = id;
@@ -276,15 +359,19 @@ namespace ImportXLS
 
         static AutoModel CreatePointLoad(IAutoStorey pStorey, double[] coord, string name, bool isVector, SAFComponents.SLoadDirection dir, int unit, double[] vector, double value, string loadCase, string id, List<string> param)
         {
-            return NewLoad(pStorey, TM.TM_LOAD_1, coord.Cast<object>().ToArray(),
-                LoadVector(isVector ? SAFComponents.SLoadDirection.Vector : dir, value, vector), unit, loadCase, name, id, param);
+            List<double> values = new List<double>(LoadVector(isVector ? SAFComponents.SLoadDirection.Vector : dir, value, vector));
+            return NewLoad(pStorey, TM.TM_LOAD_1, new object[] { coord[0], coord[1], coord[2] }, values, unit, loadCase, name, id, param);
         }
 
-        static AutoModel CreateCurveLoad(IAutoStorey pStorey, AutoPolyLine Pl, string name, SAFComponents.SLoadDirection dir, int unit, double v1, double v2, string loadCase, string id, List<string> param, int mode, SAFComponents.SLoadCoordinateSystem cs)
+        // линейная нагрузка: в начале value1 по vector1, в конце value2 по vector2 (направление Vector)
+        static AutoModel CreateCurveLoad(IAutoStorey pStorey, AutoPolyLine Pl, string name, SAFComponents.SLoadDirection dir, int unit, double v1, double v2, string loadCase, string id, List<string> param, int mode, SAFComponents.SLoadCoordinateSystem cs,
+            double[] vector1 = null, double[] vector2 = null)
         {
             object pnt = new object[] { 0 };
             Pl.GetPoints(ref pnt);
-            AutoModel pMod = NewLoad(pStorey, TM.TM_LOAD_4, (object[])pnt, LoadVector(dir, v1, null).Concat(LoadVector(dir, v2, null)), unit, loadCase, name, id, param);
+            List<double> values = new List<double>(LoadVector(dir, v1, vector1));
+            values.AddRange(LoadVector(dir, v2, vector2));
+            AutoModel pMod = NewLoad(pStorey, TM.TM_LOAD_4, (object[])pnt, values, unit, loadCase, name, id, param);
             if (pMod != null) pMod["M_LOCAL"] = cs == SAFComponents.SLoadCoordinateSystem.Local ? 1 : 0;
             return pMod;
         }
@@ -293,60 +380,63 @@ namespace ImportXLS
         {
             object pnt = new object[] { 0 };
             Pl.GetPoints(ref pnt);
-            return NewLoad(pStorey, TM.TM_LOAD_4, (object[])pnt, value.SelectMany(v => LoadVector(dir, v, null)), unit, loadCase, name, id, param);
-        }
-
-        // нагрузка по линии или контуру (в глобальных координатах)
-        static AutoModel NewLineLoad(IAutoDocument AutoDocument, IAutoProject pProj, AutoPolyLine Pl, Func<IAutoStorey, AutoPolyLine, AutoModel> create)
-        {
-            if (Pl == null) return null;
-            object box = new object[] { 0 };
-            Pl.GetBox(ref box);
-            IAutoStorey pStorey = Sapfir.GetStorey(AutoDocument, pProj, Convert.ToDouble(((object[])box)[2]));
-            if (pStorey == null) return null;
-            Pl.SetPoints(StoreyPoints(LinePoints(Pl), pStorey));
-            return create(pStorey, Pl);
+            List<double> values = new List<double>();
+            foreach (double v in value)
+                values.AddRange(LoadVector(dir, v, null));
+            return NewLoad(pStorey, TM.TM_LOAD_4, (object[])pnt, values, unit, loadCase, name, id, param);
         }
 
         // ось стержня или кромка 2D элемента
         static AutoPolyLine CurveActionLine(IAutoFactory FC, string member, string member2D, int edge)
         {
-            SAFComponents.StructuralCurveMember m = SAFComponents.ListStructuralCurveMember.FirstOrDefault(c => c.Name == member);
-            if (m.Name != null)
+            int item = GetItemStructuralCurveMemberByName(member);
+            if (item >= 0)
+            {
+                SAFComponents.StructuralCurveMember m = SAFComponents.ListStructuralCurveMember[item];
                 return GetAxisLineByParam(FC, m.Segments, m.CntPointsForSegment, m.Nodes, m.Name);
+            }
             double[] xyz = EdgePoints(member2D, edge);
             if (xyz.Length < 6) return null;
             AutoPolyLine Pl = FC.NewModel3D(4);
-            Pl.SetPoints(xyz.Cast<object>().ToArray());
+            Pl.SetPoints(new object[] { xyz[0], xyz[1], xyz[2], xyz[3], xyz[4], xyz[5] });
             return Pl;
         }
 
         static int MakePointLoads(IApplication pSapApp, IAutoDocument AutoDocument, IAutoProject pProj, IAutoFactory FC, int flgLoadUnit)
         {
             int cnt = 0;
-            foreach (SAFComponents.StructuralPointAction load in SAFComponents.ListStructuralPointAction)
+            int cntAll = SAFComponents.ListStructuralPointAction.Count();
+            for (int i = 0; i < cntAll; i++)
             {
+                SAFComponents.StructuralPointAction load = SAFComponents.ListStructuralPointAction[i];
                 double[] coord = SAFComponents.GetCoordsByName(load.ReferenceNode);
                 if (load.ForceAction == SAFComponents.SLoadForceAction.On_beam)
                 {
-                    SAFComponents.StructuralCurveMember m = SAFComponents.ListStructuralCurveMember.FirstOrDefault(c => c.Name == load.ReferenceMember);
-                    double[] axis = m.Name == null ? new double[0] : MemberPoints(m);
-                    if (axis.Length < 6) continue;
-                    double len = Math.Sqrt(Enumerable.Range(0, 3).Sum(i => Math.Pow(axis[i + 3] - axis[i], 2)));
-                    double t = load.CoordinateDefinition == SAFComponents.SLoadCoordinateDefinition.Relative ? load.PositionX : load.PositionX / len;
-                    if (load.Origin == SAFComponents.SLoadOrigin.From_end) t = 1 - t;
-                    coord = Enumerable.Range(0, 3).Select(i => axis[i] + t * (axis[i + 3] - axis[i])).ToArray();
+                    // точка на оси стержня
+                    int item = GetItemStructuralCurveMemberByName(load.ReferenceMember);
+                    double[] axis = item < 0 ? new double[0] : MemberPoints(SAFComponents.ListStructuralCurveMember[item]);
+                    coord = new double[0];
+                    if (axis.Length == 6)
+                    {
+                        double len = Math.Sqrt(Math.Pow(axis[3] - axis[0], 2) + Math.Pow(axis[4] - axis[1], 2) + Math.Pow(axis[5] - axis[2], 2));
+                        double t = load.CoordinateDefinition == SAFComponents.SLoadCoordinateDefinition.Relative ? load.PositionX : load.PositionX / len;
+                        if (load.Origin == SAFComponents.SLoadOrigin.From_end) t = 1 - t;
+                        coord = new double[] { axis[0] + t * (axis[3] - axis[0]), axis[1] + t * (axis[4] - axis[1]), axis[2] + t * (axis[5] - axis[2]) };
+                    }
                 }
-                if (coord.Length < 3) continue;
-                IAutoStorey pStorey = Sapfir.GetStorey(AutoDocument, pProj, coord[2]);
-                if (pStorey == null) continue;
-                object[] local = StoreyPoints(coord, pStorey);
-                if (CreatePointLoad(pStorey, local.Select(Convert.ToDouble).ToArray(), load.NamePointAction, load.isVector, load.Direction, flgLoadUnit,
-                    load.Vector, load.Value, load.LoadCase, load.Id, load.ListParam) != null)
+                IAutoStorey pStorey = coord.Length < 3 ? null : Sapfir.GetStorey(AutoDocument, pProj, coord[2]);
+                if (pStorey != null)
                 {
-                    cnt++;
-                    TM.curElem++;
-                    if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    // коррекция по уровню этажа
+                    coord[2] = coord[2] - StoreyLevel(pStorey);
+                    AutoModel pModel = CreatePointLoad(pStorey, coord, load.NamePointAction, load.isVector, load.Direction, flgLoadUnit,
+                        load.Vector, load.Value, load.LoadCase, load.Id, load.ListParam);
+                    if (pModel != null)
+                    {
+                        cnt++;
+                        TM.curElem++;
+                        if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    }
                 }
             }
             return cnt;
@@ -355,15 +445,25 @@ namespace ImportXLS
         static int MakeCurveLoads(IApplication pSapApp, IAutoDocument AutoDocument, IAutoProject pProj, IAutoFactory FC, int flgLoadUnit)
         {
             int cnt = 0;
-            foreach (SAFComponents.StructuralCurveAction load in SAFComponents.ListStructuralCurveAction)
+            int cntAll = SAFComponents.ListStructuralCurveAction.Count();
+            for (int i = 0; i < cntAll; i++)
             {
-                double v2 = load.Distribution == SAFComponents.SCurveActionDistribution.Trapezoidal ? load.Value2 : load.Value1;
-                if (NewLineLoad(AutoDocument, pProj, CurveActionLine(FC, load.Member, load.Member2D, load.Edge), (pStorey, Pl) =>
-                    CreateCurveLoad(pStorey, Pl, load.Name, load.Direction, flgLoadUnit, load.Value1, v2, load.LoadCase, load.Id, load.ListParam, 0, load.CoordinateSystem)) != null)
+                SAFComponents.StructuralCurveAction load = SAFComponents.ListStructuralCurveAction[i];
+                AutoPolyLine Pl = CurveActionLine(FC, load.Member, load.Member2D, load.Edge);
+                IAutoStorey pStorey = LineStorey(AutoDocument, pProj, Pl);
+                if (pStorey != null)
                 {
-                    cnt++;
-                    TM.curElem++;
-                    if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    // коррекция по уровню этажа; равномерная нагрузка в конце как в начале
+                    Pl.SetPoints(StoreyPoints(LinePoints(Pl), pStorey));
+                    bool trapez = load.Distribution == SAFComponents.SCurveActionDistribution.Trapezoidal;
+                    AutoModel pModel = CreateCurveLoad(pStorey, Pl, load.Name, load.Direction, flgLoadUnit, load.Value1, trapez ? load.Value2 : load.Value1,
+                        load.LoadCase, load.Id, load.ListParam, 0, load.CoordinateSystem, load.Vector1, trapez ? load.Vector2 : load.Vector1);
+                    if (pModel != null)
+                    {
+                        cnt++;
+                        TM.curElem++;
+                        if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    }
                 }
             }
             return cnt;
@@ -372,18 +472,28 @@ namespace ImportXLS
         static int MakeSurfaceLoads(IApplication pSapApp, IAutoDocument AutoDocument, IAutoProject pProj, IAutoFactory FC, int flgLoadUnit)
         {
             int cnt = 0;
-            foreach (SAFComponents.StructuralSurfaceAction load in SAFComponents.ListStructuralSurfaceAction)
+            int cntAll = SAFComponents.ListStructuralSurfaceAction.Count();
+            for (int i = 0; i < cntAll; i++)
             {
+                SAFComponents.StructuralSurfaceAction load = SAFComponents.ListStructuralSurfaceAction[i];
                 int item = GetItemStructuralSurfaceMemberByName(load.Member2D);
-                if (item < 0) continue;
-                SAFComponents.StructuralSurfaceMember element = SAFComponents.ListStructuralSurfaceMember[item];
-                AutoPolyLine Pl = GetAxisLineByParam(FC, element.Edges, element.CntPointsForSegment, element.Nodes, element.Name);
-                if (NewLineLoad(AutoDocument, pProj, Pl, (pStorey, line) =>
-                    CreateSurfaceLoad(pStorey, line, load.Name, load.Direction, flgLoadUnit, load.Value, load.LoadCase, load.Id, load.ListParam)) != null)
+                if (item >= 0)
                 {
-                    cnt++;
-                    TM.curElem++;
-                    if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    SAFComponents.StructuralSurfaceMember element = SAFComponents.ListStructuralSurfaceMember[item];
+                    AutoPolyLine Pl = GetAxisLineByParam(FC, element.Edges, element.CntPointsForSegment, element.Nodes, element.Name);
+                    IAutoStorey pStorey = LineStorey(AutoDocument, pProj, Pl);
+                    if (pStorey != null)
+                    {
+                        // коррекция по уровню этажа
+                        Pl.SetPoints(StoreyPoints(LinePoints(Pl), pStorey));
+                        AutoModel pModel = CreateSurfaceLoad(pStorey, Pl, load.Name, load.Direction, flgLoadUnit, load.Value, load.LoadCase, load.Id, load.ListParam);
+                        if (pModel != null)
+                        {
+                            cnt++;
+                            TM.curElem++;
+                            if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                        }
+                    }
                 }
             }
             return cnt;
@@ -398,17 +508,22 @@ namespace ImportXLS
         static int MakePointMoment(IApplication pSapApp, IAutoDocument AutoDocument, IAutoProject pProj, IAutoFactory FC, int flgLoadUnit)
         {
             int cnt = 0;
-            foreach (SAFComponents.StructuralPointMoment load in SAFComponents.ListStructuralPointMoment)
+            int cntAll = SAFComponents.ListStructuralPointMoment.Count();
+            for (int i = 0; i < cntAll; i++)
             {
+                SAFComponents.StructuralPointMoment load = SAFComponents.ListStructuralPointMoment[i];
                 double[] coord = SAFComponents.GetCoordsByName(load.ReferenceNode);
                 IAutoStorey pStorey = coord.Length < 3 ? null : Sapfir.GetStorey(AutoDocument, pProj, coord[2]);
-                if (pStorey == null) continue;
-                if (NewLoad(pStorey, TM.TM_LOAD_2, StoreyPoints(coord, pStorey), MomentVector(load.Direction, load.Value, load.Vector), flgLoadUnit,
-                    load.LoadCase, load.Name, load.Id, load.ListParam) != null)
+                if (pStorey != null)
                 {
-                    cnt++;
-                    TM.curElem++;
-                    if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    List<double> values = new List<double>(MomentVector(load.Direction, load.Value, load.Vector));
+                    AutoModel pModel = NewLoad(pStorey, TM.TM_LOAD_2, StoreyPoints(coord, pStorey), values, flgLoadUnit, load.LoadCase, load.Name, load.Id, load.ListParam);
+                    if (pModel != null)
+                    {
+                        cnt++;
+                        TM.curElem++;
+                        if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    }
                 }
             }
             return cnt;
@@ -417,16 +532,25 @@ namespace ImportXLS
         static int MakeCurveMoment(IApplication pSapApp, IAutoDocument AutoDocument, IAutoProject pProj, IAutoFactory FC, int flgLoadUnit)
         {
             int cnt = 0;
-            foreach (SAFComponents.StructuralCurveMoment load in SAFComponents.ListStructuralCurveMoment)
+            int cntAll = SAFComponents.ListStructuralCurveMoment.Count();
+            for (int i = 0; i < cntAll; i++)
             {
-                double v2 = load.Distribution == SAFComponents.SCurveActionDistribution.Trapezoidal ? load.Value2 : load.Value1;
-                if (NewLineLoad(AutoDocument, pProj, CurveActionLine(FC, load.Member, load.Member2D, load.Edge), (pStorey, Pl) =>
-                    NewLoad(pStorey, TM.TM_MOMENT, LinePoints(Pl).Cast<object>().ToArray(),
-                        MomentVector(load.Direction, load.Value1, load.Vector1).Concat(MomentVector(load.Direction, v2, load.Vector2)), flgLoadUnit, load.LoadCase, load.Name, load.Id, load.ListParam)) != null)
+                SAFComponents.StructuralCurveMoment load = SAFComponents.ListStructuralCurveMoment[i];
+                AutoPolyLine Pl = CurveActionLine(FC, load.Member, load.Member2D, load.Edge);
+                IAutoStorey pStorey = LineStorey(AutoDocument, pProj, Pl);
+                if (pStorey != null)
                 {
-                    cnt++;
-                    TM.curElem++;
-                    if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    // равномерный момент в конце как в начале
+                    bool trapez = load.Distribution == SAFComponents.SCurveActionDistribution.Trapezoidal;
+                    List<double> values = new List<double>(MomentVector(load.Direction, load.Value1, load.Vector1));
+                    values.AddRange(MomentVector(load.Direction, trapez ? load.Value2 : load.Value1, trapez ? load.Vector2 : load.Vector1));
+                    AutoModel pModel = NewLoad(pStorey, TM.TM_MOMENT, StoreyPoints(LinePoints(Pl), pStorey), values, flgLoadUnit, load.LoadCase, load.Name, load.Id, load.ListParam);
+                    if (pModel != null)
+                    {
+                        cnt++;
+                        TM.curElem++;
+                        if (!PutDisplayStatusProgressMakeModel(pSapApp)) break;
+                    }
                 }
             }
             return cnt;
@@ -438,8 +562,11 @@ namespace ImportXLS
         {
             int cnt = 0;
             foreach (SAFComponents.StructuralPointSupport s in SAFComponents.ListStructuralPointSupport)
-                if (NewSupport(AutoDocument, pProj, SAFComponents.GetCoordsByName(s.Node), s.Name, GetBondBits(s.Type, s.ux, s.uy, s.uz, s.fix, s.fiy, s.fiz),
-                    s.StiffnessX, s.StiffnessY, s.StiffnessZ, s.StiffnessFix, s.StiffnessFiy, s.StiffnessFiz) != null) cnt++;
+            {
+                AutoModel pModel = NewSupport(AutoDocument, pProj, SAFComponents.GetCoordsByName(s.Node), s.Name, GetBondBits(s.Type, s.ux, s.uy, s.uz, s.fix, s.fiy, s.fiz),
+                    s.StiffnessX, s.StiffnessY, s.StiffnessZ, s.StiffnessFix, s.StiffnessFiy, s.StiffnessFiz);
+                if (pModel != null) cnt++;
+            }
             return cnt;
         }
 
@@ -448,9 +575,13 @@ namespace ImportXLS
             int cnt = 0;
             foreach (SAFComponents.StructuralCurveConnection s in SAFComponents.ListStructuralCurveConnection)
             {
-                SAFComponents.StructuralCurveMember m = SAFComponents.ListStructuralCurveMember.FirstOrDefault(c => c.Name == s.Member);
-                if (m.Name != null && NewSupport(AutoDocument, pProj, MemberPoints(m), s.Name, GetBondBits(s.Type, s.ux, s.uy, s.uz, s.fix, s.fiy, s.fiz),
-                    s.StiffnessX, s.StiffnessY, s.StiffnessZ, s.StiffnessFix, s.StiffnessFiy, s.StiffnessFiz) != null) cnt++;
+                int item = GetItemStructuralCurveMemberByName(s.Member);
+                if (item >= 0)
+                {
+                    AutoModel pModel = NewSupport(AutoDocument, pProj, MemberPoints(SAFComponents.ListStructuralCurveMember[item]), s.Name, GetBondBits(s.Type, s.ux, s.uy, s.uz, s.fix, s.fiy, s.fiz),
+                        s.StiffnessX, s.StiffnessY, s.StiffnessZ, s.StiffnessFix, s.StiffnessFiy, s.StiffnessFiz);
+                    if (pModel != null) cnt++;
+                }
             }
             return cnt;
         }
@@ -459,8 +590,11 @@ namespace ImportXLS
         {
             int cnt = 0;
             foreach (SAFComponents.StructuralEdgeConnection s in SAFComponents.ListStructuralEdgeConnection)
-                if (NewSupport(AutoDocument, pProj, EdgePoints(s.Name2DMember, s.Edge), s.Name, GetBondBits(s.Type, s.ux, s.uy, s.uz, s.fix, s.fiy, s.fiz),
-                    s.StiffnessX, s.StiffnessY, s.StiffnessZ, s.StiffnessFix, s.StiffnessFiy, s.StiffnessFiz) != null) cnt++;
+            {
+                AutoModel pModel = NewSupport(AutoDocument, pProj, EdgePoints(s.Name2DMember, s.Edge), s.Name, GetBondBits(s.Type, s.ux, s.uy, s.uz, s.fix, s.fiy, s.fiz),
+                    s.StiffnessX, s.StiffnessY, s.StiffnessZ, s.StiffnessFix, s.StiffnessFiy, s.StiffnessFiz);
+                if (pModel != null) cnt++;
+            }
             return cnt;
         }
 
