@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text;
 using Autodesk.Revit.DB;
 using Autodesk.Revit.UI;
 using RevitHost;
@@ -71,7 +72,34 @@ namespace Tests
                 "  Area F 0.2039 F1 0.2039 F2 0.2039 F3 0.2039 Dir (0 0 -1) Projective 0 Host  Nodes 2 4 6 5" }, section("LoadCases"));
             Assert.Equal(new[] { "Point FX -1 FY -1 FZ -1 FUX -1 FUY -1 FUZ -1 Nodes 1", "Point FX -1 FY -1 FZ -1 FUX 0 FUY 0 FUZ 0 Nodes 3",
                 "Line FX -1 FY -1 FZ -1 FUX 101.972 Nodes 7 8" }, section("Fixities").Take(3));
-            Assert.Contains("Default Triangulation settings", File.ReadAllText(Path.Combine(lira, "Data", "Frame.LiraKm")));
+            Assert.DoesNotContain("Default Triangulation settings", File.ReadAllText(Path.Combine(lira, "Data", "Frame.LiraKm")));   // no options set
+        }
+
+        [Fact]
+        public void OptionsSetInTheFormAreWrittenAfterTheModel()
+        {
+            string lira = NewLira();
+            UIApplication app;
+            Export(RalriZoRulesTests.Sample, out app, "checkBoxApplyByDef=true", "textBoxMeshStep=0.4", "buttonAssign", "buttonExport2");
+            byte[] km = File.ReadAllBytes(Path.Combine(lira, "Data", "Frame.LiraKm"));
+            string text = Encoding.ASCII.GetString(km);
+            Assert.Contains("Default Triangulation settings", text);
+            int block = text.IndexOf("Default Triangulation settings") - 1 - 140;   // bar step, method, mesh step, ... then the name
+            Assert.Equal(0.4, BitConverter.ToDouble(km, block + 12));
+        }
+
+        [Fact]
+        public void PanelWithoutMaterialIsCheckedAndNamedByItsWall()
+        {
+            string lira = NewLira();
+            string panel = "<AnalyticalPanel id=\"211\" physical=\"210\" material=\"10\" thickness=\"0.25\">";
+            string noMat = "<AnalyticalPanel id=\"211\" physical=\"210\" thickness=\"0.25\">";
+            string none = Path.Combine(lira, "none.xml"), spf = Path.Combine(lira, "spf.xml");
+            File.WriteAllText(none, File.ReadAllText(RalriZoRulesTests.Sample).Replace(panel, noMat));
+            File.WriteAllText(spf, File.ReadAllText(none).Replace(noMat, noMat + "<Param name=\"SpfMat2\" guid=\"" + RalriZo.ExportToLiraForm.m_s_GuidSpfMat2 + "\" value=\"B25\"/>"));
+            UIApplication app;
+            Assert.Contains("m_LbErrs: No structural material: the default one is used (W1).", Export(none, out app, "buttonExport2"));
+            Assert.DoesNotContain("No structural material", Export(spf, out app, "buttonExport2"));
         }
 
         [Fact]

@@ -330,7 +330,7 @@
                 vBarDivStep = vEntity.Get<string>(vSchema.GetField("BarDivStep"));
                 vTriangOptions = vEntity.Get<string>(vSchema.GetField("TriOpts"));
             }
-            if (vBarDivStep != null && vBarDivStep != "" || vTriangOptions != null && vTriangOptions == "")
+            if (vBarDivStep != null && vBarDivStep != "" || vTriangOptions != null && vTriangOptions != "")
             {
                 TriOpts vOpts = new TriOpts();
                 vOpts.SetBarDivStepStr(vBarDivStep);

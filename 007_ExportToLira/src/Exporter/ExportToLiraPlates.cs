@@ -18,8 +18,10 @@ namespace RalriZo
     KM.KmPlateSection FindPlateSectionAP(Tuple<Material, double> MatThick, AnalyticalPanel AnMdl)
     {
       KM.KmPlateSection PlSec = m_KmModel.PlateSections.Add();
-      if (MatThick.Item1 == null && !IsAnalyticalMaterialSet(AnMdl))
-        m_Errors[new ExcIcf(ExcIcf.Coz.kDefMatProperties, AnMdl.Name)].AddLast(AnMdl);
+      // проверяем стену или перекрытие, которые представляет панель (как в FindPlateSection)
+      Element RvtPlate = AnMdl.Document.GetElement(AnalyticalToPhysicalAssociationManager.GetAnalyticalToPhysicalAssociationManager(AnMdl.Document).GetAssociatedElementId(AnMdl.Id)) ?? AnMdl;
+      if (MatThick.Item1 == null && !IsAnalyticalMaterialSet(RvtPlate))
+        m_Errors[new ExcIcf(ExcIcf.Coz.kDefMatProperties, RvtPlate.Name)].AddLast(AnMdl);
       FillMaterial(MatThick.Item1, PlSec.Material);
       PlSec.Thickness = Math.Round(MatThick.Item2 * ParamRvt.FtToMm * 10.0) / 10.0; // Round to 1/10 of milimeter
       return PlSec;
