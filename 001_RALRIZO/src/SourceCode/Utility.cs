@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.Linq;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
 
@@ -58,21 +57,24 @@ namespace RalriZo
         }
 
         // [секция] и ключ = значение; имена без учета регистра, как у GetPrivateProfileString
-        static IEnumerable<KeyValuePair<string, string>> ReadSection(string strFile, string strSection)
+        static List<KeyValuePair<string, string>> ReadSection(string strFile, string strSection)
         {
+            List<KeyValuePair<string, string>> Pairs = new List<KeyValuePair<string, string>>();
             if (!File.Exists(strFile))
-                yield break;
+                return Pairs;
             bool bIn = false;
-            foreach (string line in File.ReadAllLines(strFile).Select(l => l.Trim()))
+            foreach (string strLine in File.ReadAllLines(strFile))
             {
+                string line = strLine.Trim();
                 if (line.StartsWith("["))
                     bIn = string.Equals(line.Trim('[', ']').Trim(), strSection, StringComparison.OrdinalIgnoreCase);
                 else if (bIn && line.Length != 0 && line[0] != ';' && line.IndexOf('=') > 0)
                 {
                     int i = line.IndexOf('=');
-                    yield return new KeyValuePair<string, string>(line.Substring(0, i).Trim(), line.Substring(i + 1).Trim());
+                    Pairs.Add(new KeyValuePair<string, string>(line.Substring(0, i).Trim(), line.Substring(i + 1).Trim()));
                 }
             }
+            return Pairs;
         }
 
         public static string GetProfileString(string strFile, string strSection, string strKey, string strDefault)
@@ -85,7 +87,11 @@ namespace RalriZo
 
         public static string[] GetProfileSectionKeys(string strFile, string strSection)
         {
-            return ReadSection(strFile, strSection).Select(kv => kv.Key).ToArray();
+            List<KeyValuePair<string, string>> Pairs = ReadSection(strFile, strSection);
+            string[] Keys = new string[Pairs.Count];
+            for (int i = 0; i < Pairs.Count; i++)
+                Keys[i] = Pairs[i].Key;
+            return Keys;
         }
 
         /// <summary>
