@@ -111,19 +111,15 @@ namespace RalriZo
             enumerator.Dispose();
             if ((Pos.Pt2.z - Pos.Pt1.z) < (Pos.Pt2.x - Pos.Pt1.x))
             {
-                Pos.Pt1.x = Pos.Pt1.x * 304.8;
                 Pos.Pt1.y = 0.0;
                 Pos.Pt1.z = 0.0;
-                Pos.Pt2.x = Pos.Pt2.x * 304.8;
                 Pos.Pt2.y = 0.0;
                 Pos.Pt2.z = 0.0;
             }
             else
             {
-                Pos.Pt1.z = Pos.Pt1.z * 304.8;
                 Pos.Pt1.x = 0.0;
                 Pos.Pt1.y = 0.0;
-                Pos.Pt2.z = Pos.Pt2.z * 304.8;
                 Pos.Pt2.x = 0.0;
                 Pos.Pt2.y = 0.0;
             }
