@@ -83,6 +83,9 @@ namespace Tests
             double ft2 = 304.8 * 304.8;
             Assert.Equal(100 * ft2, group[0].GetArea(), 0);
             Assert.Equal(-4 * ft2, group[1].GetArea(), 0);
+            // an island in the hole, listed before the outer loop, is a plate of its own
+            var island = new List<Curve> { L(2.5, 2.5, 3.5, 2.5, 3), L(3.5, 2.5, 3.5, 3.5, 3), L(3.5, 3.5, 2.5, 3.5, 3), L(2.5, 3.5, 2.5, 2.5, 3) };
+            Assert.Equal(2, MathD.Contour.DefineContours(island.Concat(curves).ToList(), ucs).Count);
             // not flat
             var bent = new List<Curve> { L(0, 0, 1, 0), Line.CreateBound(new XYZ(1, 0, 0), new XYZ(1, 1, 1)), L(1, 1, 0, 0) };
             bent[2] = Line.CreateBound(new XYZ(1, 1, 1), new XYZ(0, 1, 0));
@@ -99,6 +102,15 @@ namespace Tests
             KM.KmUcs ucs = MathD.Contour.DefinePlane(new CurveEnumeratorCurveArray(curves));
             KM.KmContour c = MathD.Contour.DefineContours(curves, ucs).Single()[0];
             Assert.InRange(Math.Abs(c.GetArea()) / (Math.PI / 2 * 304.8 * 304.8), 0.999, 1.001);
+            // a square of 2 ft with a half disc outwards on top, the arc given from its end: inside the loop and closing it
+            XYZ a = new XYZ(0, 2, 0), b = new XYZ(2, 2, 0), top = new XYZ(1, 3, 0);
+            var inside = new List<Curve> { L(0, 0, 2, 0), L(2, 0, 2, 2), Arc.Create(a, b, top), L(0, 2, 0, 0) };
+            var closing = new List<Curve> { L(0, 2, 0, 0), L(0, 0, 2, 0), L(2, 0, 2, 2), Arc.Create(a, b, top) };
+            foreach (List<Curve> loop in new[] { inside, closing })
+            {
+                c = MathD.Contour.DefineContours(loop, ucs).Single()[0];
+                Assert.InRange(Math.Abs(c.GetArea()) / ((4 + Math.PI / 2) * 304.8 * 304.8), 0.999, 1.001);
+            }
         }
 
         [Fact]

@@ -140,7 +140,7 @@ namespace MathD
             {
                 bIsClosingSegment = true;
                 Vertex V = m_Pts.Last.Value;
-                V.fBl = fBulge;
+                V.fBl = (L.P0 == Last() && L.P1 == First()) ? fBulge : -fBulge;
                 m_Pts.Last.Value = V;
             }
             else if (L.P0 == Last() && L.P1 != Last())
@@ -153,7 +153,7 @@ namespace MathD
             else if (L.P0 != Last() && L.P1 == Last())
             {
                 Vertex V = m_Pts.Last.Value;
-                V.fBl = fBulge;
+                V.fBl = -fBulge;
                 m_Pts.Last.Value = V;
                 m_Pts.AddLast(Vert(L.P0));
             }
@@ -550,6 +550,8 @@ namespace MathD
                     foreach (List<Int32> v in NestNos)
                         foreach (int g0 in G)
                             v.Remove(g0);
+                    Cs0[i0] = null;
+                    i0 = -1;
                 }
 
             }
