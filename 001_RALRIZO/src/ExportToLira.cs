@@ -632,7 +632,7 @@ namespace RalriZo
                 if (strProfName[1] < '0' || strProfName[1] > '9') // 2L - remove '2';
                   strProfName = strProfName.Remove(0, 1);
 
-              if (strPref.Length > 0 && strPref[0] == strProfName[0])
+              if (strPref.Length > 0 && strProfName.Length > 0 && strPref[0] == strProfName[0])
                 strProfName = strProfName.Remove(0, 1);
             }
 
