@@ -296,6 +296,11 @@ namespace RalriZo
                 GuessPrms.bIsVertical = 0;
             }
 
+            if (Facets == null)
+            {
+                return null;
+            }
+
             GuessPrms.fThickness = fThickness;
             GuessPrms.fStep = FindRequiredTriangulationStep(AnMod0) * 1000.0;
             Array vs = Facets.ToArray();
