@@ -61,7 +61,28 @@ namespace MathD
             {
                 return GetDistance(L1, (L2.P0 + L2.P1) / 2.0);
             }
-            return Math.Min(Math.Min(GetDistance(L1, L2.P0), GetDistance(L1, L2.P1)), Math.Min(GetDistance(L2, L1.P0), GetDistance(L2, L1.P1)));
+            return Math.Min(Math.Min(Math.Min(GetDistance(L1, L2.P0), GetDistance(L1, L2.P1)), Math.Min(GetDistance(L2, L1.P0), GetDistance(L2, L1.P1))), InteriorDistance(L1, L2));
+        }
+
+        private static double InteriorDistance(Line3D L1, Line3D L2)
+        {
+            double ux = L1.P1.x - L1.P0.x, uy = L1.P1.y - L1.P0.y, uz = L1.P1.z - L1.P0.z;
+            double vx = L2.P1.x - L2.P0.x, vy = L2.P1.y - L2.P0.y, vz = L2.P1.z - L2.P0.z;
+            double wx = L1.P0.x - L2.P0.x, wy = L1.P0.y - L2.P0.y, wz = L1.P0.z - L2.P0.z;
+            double a = ux * ux + uy * uy + uz * uz, b = ux * vx + uy * vy + uz * vz, c = vx * vx + vy * vy + vz * vz;
+            double d = ux * wx + uy * wy + uz * wz, e = vx * wx + vy * wy + vz * wz;
+            double den = a * c - b * b;
+            if (den <= 0.0)
+            {
+                return double.MaxValue;
+            }
+            double s = (b * e - c * d) / den, t = (a * e - b * d) / den;
+            if (s < 0.0 || s > 1.0 || t < 0.0 || t > 1.0)
+            {
+                return double.MaxValue;
+            }
+            double dx = wx + s * ux - t * vx, dy = wy + s * uy - t * vy, dz = wz + s * uz - t * vz;
+            return Math.Sqrt(dx * dx + dy * dy + dz * dz);
         }
 
         private static double PtFromOL(Point3D P, double l)
