@@ -345,7 +345,7 @@ namespace RalriZo
 				if (FileName[i] == '\\')
 				{
 					FilePath = FileName.Substring(0, i);
-					Name = FileName.Substring(i);
+					Name = FileName.Substring(i + 1);
 					break;
 				}
 			}
