@@ -317,7 +317,7 @@ namespace RalriZo
         public enum ModeEnum
         {
             MD_SIMPLE_MAT = 1,     // Simple materials
-            MD_LAYER_MAT = 1,      // Composite materials
+            MD_LAYER_MAT = 2,      // Composite materials
             MD_SIMPLE_AND_LAYER_MAT = 3 // Simple and composit materials
         };
         #endregion
