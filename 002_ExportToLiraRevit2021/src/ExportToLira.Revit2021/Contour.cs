@@ -144,7 +144,7 @@ namespace MathD
 			{
 				bIsClosingSegment = true;
 				Vertex V = m_Pts.Last.Value;
-				V.fBl = fBl;
+				V.fBl = (L.P0 == Last()) ? fBl : -fBl;
 				m_Pts.Last.Value = V;
 			}
 			else if (L.P0 == Last() && L.P1 != Last())
@@ -158,7 +158,7 @@ namespace MathD
 			else if (L.P0 != Last() && L.P1 == Last())
 			{
 				Vertex V = m_Pts.Last.Value;
-				V.fBl = fBl;
+				V.fBl = -fBl;
 				m_Pts.Last.Value = V;
 
 				m_Pts.AddLast(Vert(L.P0));
@@ -434,6 +434,8 @@ namespace MathD
 					foreach (List<int> Outers in FoundOuters)
 						foreach (int O in RemovedConts)
 							Outers.Remove(O);
+					Cs0[i0] = null;
+					i0 = -1;
 				}
 			}
 
