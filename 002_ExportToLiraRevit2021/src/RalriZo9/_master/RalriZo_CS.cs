@@ -1283,10 +1283,10 @@ namespace RalriZo
 				Ret.FUX = ParamRvt.GetParamDbl (Bnd, "X Spring Modulus", kSpringRotation) * KptfmToTsm;
 			}
 			if (FixedRY == RvtFixedEnum.kSpring) {
-				Ret.FUY = ParamRvt.GetParamDbl (Bnd, "X Spring Modulus", kSpringRotation) * KptfmToTsm;
+				Ret.FUY = ParamRvt.GetParamDbl (Bnd, "Y Spring Modulus", kSpringRotation) * KptfmToTsm;
 			}
 			if (FixedRZ == RvtFixedEnum.kSpring) {
-				Ret.FUZ = ParamRvt.GetParamDbl (Bnd, "X Spring Modulus", kSpringRotation) * KptfmToTsm;
+				Ret.FUZ = ParamRvt.GetParamDbl (Bnd, "Z Spring Modulus", kSpringRotation) * KptfmToTsm;
 			}
 			return Ret;
 		}
