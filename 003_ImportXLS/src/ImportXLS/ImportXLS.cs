@@ -379,6 +379,8 @@ namespace ImportXLS
             }
             catch
             {
+                autoDoc.EndGroupUndo();
+                pSapApp.PutDisplayString(2, StringTable.IDS_IMPORT_ERROR, 0);
                 autoDoc = null;
             }
             if (autoDoc != null) autoDoc.EndGroupUndo();
