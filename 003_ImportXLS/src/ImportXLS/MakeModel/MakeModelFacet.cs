@@ -225,7 +225,7 @@ namespace ImportXLS
             {
                 if (cellInfo.Value.RowNumber > nRow)
                 {
-                    nRow++;
+                    nRow = cellInfo.Value.RowNumber;
                 }
             }
             return nRow + 1;
