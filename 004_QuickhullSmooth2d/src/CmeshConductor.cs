@@ -62,7 +62,7 @@ namespace mshConductor
                             }
                             str = str.ToLower();
                             str = str.Trim();
-                            if (str.Equals("dimension"))
+                            if (str.Equals("dimension") || str.StartsWith("dimension ") || str.StartsWith("dimension\t"))
                             {
                                 flag1 = true;
                                 flag2 = false;
@@ -71,7 +71,11 @@ namespace mshConductor
                                 flag5 = false;
                                 flag6 = false;
                                 flag7 = false;
-                                continue;
+                                str = str.Substring(9).Trim();
+                                if (str.Length == 0)
+                                {
+                                    continue;
+                                }
                             }
                             if (str.Equals("vertices"))
                             {
