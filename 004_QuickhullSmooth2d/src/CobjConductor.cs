@@ -98,7 +98,7 @@ namespace mshConductor
 
                             #region Точки
 
-                            if (s_strArr.Count == 4)
+                            if (s_strArr.Count >= 4)
                             {
                                 if (s_strArr[0].Equals("v"))
                                 {
