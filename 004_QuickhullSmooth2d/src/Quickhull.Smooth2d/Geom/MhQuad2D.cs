@@ -44,7 +44,10 @@ namespace Quickhull.Smooth2D
         /// <returns> Копия элемента</returns>
         public static MhElement getCopy(MhQuad2D qd)
         {
-            return (MhQuad2D)qd.MemberwiseClone();
+            MhQuad2D copy = (MhQuad2D)qd.MemberwiseClone();
+            copy.nodes = (MhNode2D[])qd.nodes.Clone();
+            copy.segments = (MhSegment2D[])qd.segments.Clone();
+            return copy;
         }
 
         /// <summary> Обратный обход элемента </summary>
