@@ -133,7 +133,10 @@ namespace Quickhull.Smooth2D
         /// <returns> Копия элемента</returns>
         public static MhElement getCopy(MhTriangl2D qd)
         {
-            return (MhTriangl2D)qd.MemberwiseClone();
+            MhTriangl2D copy = (MhTriangl2D)qd.MemberwiseClone();
+            copy.nodes = (MhNode2D[])qd.nodes.Clone();
+            copy.segments = (MhSegment2D[])qd.segments.Clone();
+            return copy;
         }
 
         /// <summary> Возвращает противоположный узел для заданных двух узлов </summary>
