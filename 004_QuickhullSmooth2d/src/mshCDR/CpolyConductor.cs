@@ -171,7 +171,7 @@ namespace mshConductor
 			{
 				' ',
 				'\t'
-			});
+			}, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length < 3)
 			{
 				this.ErrorArr.Add(Module1.aat(this.leng, mshMsg.SyntaxError_NodePoint) + vertic);
@@ -208,7 +208,7 @@ namespace mshConductor
 			{
 				' ',
 				'\t'
-			});
+			}, StringSplitOptions.RemoveEmptyEntries);
 			if (parts.Length != 3)
 			{
 				this.ErrorArr.Add(Module1.aat(this.leng, mshMsg.SintaxError_EdgeForm) + segment);
