@@ -213,6 +213,10 @@ namespace Tests
             Assert.Equal(Module1.generMes(mshConductorLeng.rus, mshMsg.error201) + "x", none.getElementLira().msgErr);
             mshElement shortTri = new mshElement { type = 2 };
             Assert.StartsWith(Module1.generMes(mshConductorLeng.rus, mshMsg.error205), shortTri.getElementLira().msgErr);
+            mshElement tet20 = new mshElement { type = 29 };   // тетраэдр на 20 узлов: берутся 4 угловых
+            tet20.numberNode.AddRange(Enumerable.Range(1, 20));
+            Assert.Equal(ElType.Tetrahedron, tet20.getElementLira().elType);
+            Assert.Equal(new[] { 1, 2, 3, 4 }, tet20.getElementLira().Nodes);
         }
 
         [Fact]

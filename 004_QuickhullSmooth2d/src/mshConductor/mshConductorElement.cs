@@ -165,7 +165,10 @@ namespace mshConductor
 
 
                 case 4:
-                case 11:  // элем тетраэлдр
+                case 11:
+                case 29:
+                case 30:
+                case 31:  // элем тетраэлдр
                     elLir.elType = ElType.Tetrahedron;
                     if (this.numberNode.Count >= 4)
                     {
@@ -184,10 +187,7 @@ namespace mshConductor
 
                 case 5:
                 case 12:
-                case 17:
-                case 29:
-                case 30:
-                case 31:  // 8-ми уз-ый кубик
+                case 17:  // 8-ми уз-ый кубик
                     elLir.elType = ElType.Hexahedron;
                     if (this.numberNode.Count >= 8)
                     {
