@@ -689,7 +689,7 @@ namespace RalriZo
             double kd = (DatL.Force2 - DatL.Force1) / TLen;
             double km = (DatL.Moment2 - DatL.Moment1) / TLen;
             Element ParentEl = GetLoadHost(LnLd);
-            if (ParentEl == null || ((ParentEl != null) && bFaceLoad))
+            if (ParentEl == null || HostEls == null || bFaceLoad)
             {
                 SumLen = 0;
                 foreach (MathD.Line3D ln in LnLdLines)
@@ -1580,11 +1580,11 @@ namespace RalriZo
             }
             if (nFixRotX == RvtFixedEnum.kSpring)
             {
-                FD.FUY = ParamRvt.GetParamDbl(Bnd, "X Spring Modulus", (BuiltInParameterGroup)(-5000147)) * 9.473508775751091E-6;
+                FD.FUY = ParamRvt.GetParamDbl(Bnd, "Y Spring Modulus", (BuiltInParameterGroup)(-5000147)) * 9.473508775751091E-6;
             }
             if (nFixRotY == RvtFixedEnum.kSpring)
             {
-                FD.FUZ = ParamRvt.GetParamDbl(Bnd, "X Spring Modulus", (BuiltInParameterGroup)(-5000147)) * 9.473508775751091E-6;
+                FD.FUZ = ParamRvt.GetParamDbl(Bnd, "Z Spring Modulus", (BuiltInParameterGroup)(-5000147)) * 9.473508775751091E-6;
             }
 
             return FD;
@@ -1701,7 +1701,8 @@ namespace RalriZo
                         FamilyInstance FI = It as FamilyInstance;
                         if (FI != null && GetAnalyticalModelFrame(FI) != null)
                         {
-                            if (Value(ParamRvt.GetMaterial(FI).Id) == Value(Err.Id))
+                            Material FIMat = ParamRvt.GetMaterial(FI);
+                            if (FIMat != null && Value(FIMat.Id) == Value(Err.Id))
                             {
                                 Ret.Add(FI);
                             }
