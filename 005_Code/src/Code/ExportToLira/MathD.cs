@@ -184,7 +184,7 @@ namespace RalriZo.MathD
 
                 var v = m_Pts.Last;
                 Vertex V = v.Value;
-                V.fBl = fBulge; 
+                V.fBl = (L.P0 == Last() && L.P1 == First()) ? fBulge : -fBulge; 
                 v.Value = V; 
 
                 return;
@@ -207,7 +207,7 @@ namespace RalriZo.MathD
                 {
                 var v = m_Pts.Last;
                 Vertex V = v.Value;
-                V.fBl = fBulge; 
+                V.fBl = -fBulge; 
                 v.Value = V; 
 
                 m_Pts.AddLast(Vert(L.P0));
@@ -645,6 +645,9 @@ namespace RalriZo.MathD
                         un.Remove(toRemove);
                         }
                     }
+
+                Cs0[iO] = null;
+                iO = -1;
                 }
 
             return Res;
