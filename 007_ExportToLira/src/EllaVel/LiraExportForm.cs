@@ -333,7 +333,7 @@ namespace RalriZo
 			    { 
 			      Parameter param = AE.get_Parameter(m_s_GuidDefBarLen);
 			      if (param != null)
-			        strBarDivStep = param.AsString();
+			        strBarDivStep = param.StorageType == StorageType.Double ? Utility.ToStringC_G(param.AsDouble()) : param.AsString();
 			    }
 			    if (triOpts2 != null && triOpts2.Length == 0)
 			    { 
