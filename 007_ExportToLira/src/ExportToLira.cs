@@ -377,7 +377,7 @@
                 if (FileName[i] == '\\')
                 {
                     vDir = FileName.Substring(0, i);
-                    vFile = FileName.Substring(i);
+                    vFile = FileName.Substring(i + 1);
                     break;
                 }
             }

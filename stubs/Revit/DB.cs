@@ -565,7 +565,7 @@ namespace Autodesk.Revit.DB
                 if (s_IfcTypes.ContainsKey(e.m_Cat) && !(e is Family))
                     lines.Add("#" + e.Id + "= " + s_IfcTypes[e.m_Cat] + "('" + e.Name + "');");
             lines.Add("ENDSEC;");
-            string file = Path.Combine(folder, name.TrimStart('\\', '/'));
+            string file = Path.Combine(folder, name);
             if (Path.GetExtension(file) == "")
                 file += ".ifc";
             File.WriteAllLines(file, lines);
