@@ -152,6 +152,7 @@ namespace Tests
             Assert.Contains("  Point Node 3 F 1.0197 Dir (-0.5 0 -0.866) M 0 MDir (0 0 0) Lcs 1 Host 11", km);
             Assert.Contains("  Point Node 4 F 0.5099 Dir (0 1 0) M 0.2039 MDir (1 0 0) Lcs 0 Host ", km);
             Assert.Contains("Point FX 203.944 FY -1 FZ -1 FUX 0 FUY 0 FUZ 10.1972 Nodes 1", km);
+            Assert.Contains("  Line Nodes 1 5 F1 0.5099 F2 0.5099 Dir (0 0 -1) M1 0 M2 0 MDir (0 0 0) Projective 0 Lcs 0 Host ", km);   // on the hidden beam: not hosted
         }
     }
 }

@@ -746,7 +746,7 @@ namespace RalriZo
             double fMomeStepDim = (D.Moment2 - D.Moment1) / fLenSum;
 
             Element HostElm = GetLoadHost(LnLd);
-            if (HostElm == null || (HostElm != null && bHostPlate))
+            if (HostElm == null || HostEls == null || (HostElm != null && bHostPlate))
             {
                 // нагружения пока что бесхозные (ни к стержню, ни к КЭ не относятся)
                 fLen = 0.0;
