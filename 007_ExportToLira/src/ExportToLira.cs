@@ -42,7 +42,7 @@
                     }
                     if (vElErr is Material)
                     {
-                        if (vEl is FamilyInstance && GetAnalyticalModelFrame((FamilyInstance)vEl) != null && Value(ParamRvt.GetMaterial((FamilyInstance)vEl).Id) == Value(vElErr.Id))
+                        if (vEl is FamilyInstance && GetAnalyticalModelFrame((FamilyInstance)vEl) != null && ParamRvt.GetMaterial((FamilyInstance)vEl) != null && Value(ParamRvt.GetMaterial((FamilyInstance)vEl).Id) == Value(vElErr.Id))
                             Ret.Add(vEl);
                         continue;
                     }

@@ -41,7 +41,7 @@ namespace RalriZo
 					else if (ErrEl is Material)
 					{
 						FamilyInstance Instance = El as FamilyInstance;
-						if (Instance != null && GetAnalyticalModelFrame(Instance) != null && Value(ParamRvt.GetMaterial(Instance).Id) == Value(ErrEl.Id))
+						if (Instance != null && GetAnalyticalModelFrame(Instance) != null && ParamRvt.GetMaterial(Instance) != null && Value(ParamRvt.GetMaterial(Instance).Id) == Value(ErrEl.Id))
 							Ret.Add(Instance);
 					}
 					else if (ErrEl is FloorType)
