@@ -1876,7 +1876,7 @@ namespace RalriZo
                 if (FileName[i] == '\\')
                 {
                     DPath = FileName.Substring(0, i);
-                    FName = FileName.Substring(i);
+                    FName = FileName.Substring(i + 1);
                     break;
                 }
             }
