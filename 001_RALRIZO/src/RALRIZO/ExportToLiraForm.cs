@@ -282,7 +282,7 @@ namespace RalriZo
                     {
                         Parameter Par = Mod.get_Parameter(m_s_GuidDefBarLen);
                         if (Par != null)
-                            strBarDivStep2 = Par.AsString();
+                            strBarDivStep2 = Par.StorageType == StorageType.Double ? Utility.ToStringC_G(Par.AsDouble()) : Par.AsString();
                     }
                     if (strTriOpts2 != null && strTriOpts2.Length == 0)
                     {
