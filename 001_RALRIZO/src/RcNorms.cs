@@ -59,7 +59,7 @@ namespace RalriZo
     internal enum TriMethodEnum
     {
         eTriang, eQuadAdapt, eQuad,
-        eTriMesher0 = eTriang, // картинка mesher0 формы 007
+        eTriMesher0 = eTriang, // картинка mesher0 формы экспорта
     }
 
     internal struct SteelProf
