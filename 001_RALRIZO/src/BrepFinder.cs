@@ -280,18 +280,18 @@ namespace RalriZo
                     {
                         Autodesk.Revit.DB.XYZ xyz;
                         xyz = this.TransformPoint(tralitri.get_Vertex(i));
-                        item.Vertex[i].x = xyz.X * 304.8;
-                        item.Vertex[i].y = xyz.Y * 304.8;
-                        item.Vertex[i].z = xyz.Z * 304.8;
+                        item.Vertex[i].x = xyz.X * ParamRvt.FtToMm;
+                        item.Vertex[i].y = xyz.Y * ParamRvt.FtToMm;
+                        item.Vertex[i].z = xyz.Z * ParamRvt.FtToMm;
                     }
                     this.m_Brep.AddLast(item);
                 }
                 else
                 {
 
-                    MathD.Point3D P0 = (MathD.Point3D)this.TransformPoint(tralitri.get_Vertex(0)) * 304.8;
-                    MathD.Point3D P2 = (MathD.Point3D)this.TransformPoint(tralitri.get_Vertex(1)) * 304.8;
-                    MathD.Point3D P3 = (MathD.Point3D)this.TransformPoint(tralitri.get_Vertex(2)) * 304.8;
+                    MathD.Point3D P0 = (MathD.Point3D)this.TransformPoint(tralitri.get_Vertex(0)) * ParamRvt.FtToMm;
+                    MathD.Point3D P2 = (MathD.Point3D)this.TransformPoint(tralitri.get_Vertex(1)) * ParamRvt.FtToMm;
+                    MathD.Point3D P3 = (MathD.Point3D)this.TransformPoint(tralitri.get_Vertex(2)) * ParamRvt.FtToMm;
 
                     this.m_Lines.AddLast(new MathD.Line3D(P0, P2));
                     this.m_Lines.AddLast(new MathD.Line3D(P0, P3));
@@ -335,13 +335,13 @@ namespace RalriZo
                 pP = new MathD.Point3D();
                 if (ExportToLira.GetSize(Tessellation) > 0)
                 {
-                    pP = (MathD.Point3D)this.TransformPoint(ExportToLira.GetItem(Tessellation, 0)) * 304.8;
+                    pP = (MathD.Point3D)this.TransformPoint(ExportToLira.GetItem(Tessellation, 0)) * ParamRvt.FtToMm;
                 }
                 {
                     MathD.Point3D pN;
                     for (int i = 1, k = ExportToLira.GetSize(Tessellation); i < k; i++)
                     {
-                        pN = (MathD.Point3D)this.TransformPoint(ExportToLira.GetItem(Tessellation, i)) * 304.8;
+                        pN = (MathD.Point3D)this.TransformPoint(ExportToLira.GetItem(Tessellation, i)) * ParamRvt.FtToMm;
                         this.m_Lines.AddLast(new MathD.Line3D(pP, pN));
                         pP = pN;
                     }

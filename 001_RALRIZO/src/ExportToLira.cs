@@ -204,9 +204,9 @@ namespace RalriZo
       if (nRefPt > 2)
         rp2_ = GetRefPoint(ArLd, 2);
 
-      f1 *= 0.00033455380509874713; KM.Point3D rp0 = (KM.Point3D)(rp0_ * 304.8); rp0 = Ucs.Transform(ref rp0, null);
-      f2 *= 0.00033455380509874713; KM.Point3D rp1 = (KM.Point3D)(rp1_ * 304.8); rp1 = Ucs.Transform(ref rp1, null);
-      f3 *= 0.00033455380509874713; KM.Point3D rp2 = (KM.Point3D)(rp2_ * 304.8); rp2 = Ucs.Transform(ref rp2, null);
+      f1 *= Rvt2Km.tf_m2; KM.Point3D rp0 = (KM.Point3D)(rp0_ * ParamRvt.FtToMm); rp0 = Ucs.Transform(ref rp0, null);
+      f2 *= Rvt2Km.tf_m2; KM.Point3D rp1 = (KM.Point3D)(rp1_ * ParamRvt.FtToMm); rp1 = Ucs.Transform(ref rp1, null);
+      f3 *= Rvt2Km.tf_m2; KM.Point3D rp2 = (KM.Point3D)(rp2_ * ParamRvt.FtToMm); rp2 = Ucs.Transform(ref rp2, null);
 
       Dat2.Force1 = f1;
       Dat2.Force2 = f2;
@@ -236,7 +236,7 @@ namespace RalriZo
       if (nRefPt > 2)
         forceVector += ArLd.ForceVector3;
 
-      dt.Force = ((Vector3D)ArLd.ForceVector1).Len() * 0.00033455380509874713;
+      dt.Force = ((Vector3D)ArLd.ForceVector1).Len() * Rvt2Km.tf_m2;
       dt.ForceDir = (KM.Vector3D)forceVector.Norm();
       KM.Vector3D SecondDir = dt.ForceDir;
 
@@ -265,7 +265,7 @@ namespace RalriZo
             KmUcs Wcs = KmCreator.New("Km.KmUcs") as KmUcs;
             KM.Point3D kmLoadCenter = (KM.Point3D)LoadCenter;
             LoadCenter = (Point3D)Wcs.Transform(ref kmLoadCenter, Plate3DUcs);
-            LoadCenter /= 304.8;
+            LoadCenter /= ParamRvt.FtToMm;
 
             KmUcs Lcs = FindUcsAtPoint(rvtLoadHost as AnalyticalElement,
               new XYZ(LoadCenter.x, LoadCenter.y, LoadCenter.z));
@@ -484,7 +484,7 @@ namespace RalriZo
           {
             iSrtFnd5Flags |= 128;
             double pr = ParamRvt.GetParamSpace(Inst.Symbol);
-            pr *= 304.8;
+            pr *= ParamRvt.FtToMm;
             pr = Math.Round(pr * 10) / 10;
             if (pr != 0)
             {
@@ -525,8 +525,8 @@ namespace RalriZo
           {
             if (ParamRvt.IsSrtMat(m_1))
             {
-              double dRy = ParamRvt.GetParamDbl(m_1, BuiltInParameter.PHY_MATERIAL_PARAM_MINIMUM_YIELD_STRESS) * 3.2808398950131235e-07;
-              double dRu = ParamRvt.GetParamDbl(m_1, BuiltInParameter.PHY_MATERIAL_PARAM_MINIMUM_TENSILE_STRENGTH) * 3.2808398950131235e-07;
+              double dRy = ParamRvt.GetParamDbl(m_1, BuiltInParameter.PHY_MATERIAL_PARAM_MINIMUM_YIELD_STRESS) * Rvt2Km.kN_cm2;
+              double dRu = ParamRvt.GetParamDbl(m_1, BuiltInParameter.PHY_MATERIAL_PARAM_MINIMUM_TENSILE_STRENGTH) * Rvt2Km.kN_cm2;
               if (dRy != 0)
                 steelProfMat.Ry = (float)dRy;
               if (dRu != 0)

@@ -76,19 +76,19 @@ namespace RalriZo
 
 				if (IsStructuralMaterial(Mat))
 				{
-					mat_data.E = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140401)) * 3.2808398950131235e-06;
+					mat_data.E = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140401)) * Rvt2Km.MPa;
 					mat_data.v = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140412));
-					mat_data.G = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140413)) * 3.2808398950131235e-06;
+					mat_data.G = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140413)) * Rvt2Km.MPa;
 					mat_data.A = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140415));
-					mat_data.ro = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140309)) * 1.09761747079641;
+					mat_data.ro = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140309)) * Rvt2Km.kg_m3;
 					is_structural = true;
 				}
 
 				is_steel = ParamRvt.IsSrtMat(Mat);
 				if (is_steel)
 				{
-					res_data.Ru = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140318)) * 3.2808398950131235e-06;
-					res_data.Ry = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140319)) * 3.2808398950131235e-06;
+					res_data.Ru = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140318)) * Rvt2Km.MPa;
+					res_data.Ry = ParamRvt.GetParamDbl(Mat, (BuiltInParameter)(-1140319)) * Rvt2Km.MPa;
 				}
 			}
 
@@ -140,9 +140,9 @@ namespace RalriZo
 						Material base_mat = GetLayerMaterial(LyrRibs);
 						Material ribs_mat = GetLayerMaterial(Lyr);
 						if (IsStructuralMaterial(base_mat))
-							base_elast_mod = ParamRvt.GetParamDbl(base_mat, (BuiltInParameter)(-1140300)) * 3.2808398950131235e-06;
+							base_elast_mod = ParamRvt.GetParamDbl(base_mat, (BuiltInParameter)(-1140300)) * Rvt2Km.MPa;
 						if (IsStructuralMaterial(ribs_mat))
-							ribs_elast_mod = ParamRvt.GetParamDbl(ribs_mat, (BuiltInParameter)(-1140300)) * 3.2808398950131235e-06;
+							ribs_elast_mod = ParamRvt.GetParamDbl(ribs_mat, (BuiltInParameter)(-1140300)) * Rvt2Km.MPa;
 						if (base_elast_mod < ribs_elast_mod || (base_elast_mod == 0.0 && ribs_elast_mod == 0.0 && base_w < ribs_w))
 						{
 							LyrRibs = Lyr;
@@ -233,17 +233,17 @@ namespace RalriZo
 			if ((int)fix_rz == (int)RvtValType.kFixed)
 				fpd.FUZ = -1;
 			if (fix_x == (int)RvtValType.kSpring)
-				fpd.FX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_X) * 0.00010197199979409813;	// Tf/m
+				fpd.FX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_X) * Rvt2Km.tf_m;	// Tf/m
 			if (fix_y == RvtFixedEnum.kSpring)
-				fpd.FY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_Y) * 0.00010197199979409813; // Tf/m
+				fpd.FY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_Y) * Rvt2Km.tf_m; // Tf/m
 			if (fix_z == RvtFixedEnum.kSpring)
-				fpd.FZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_Z) * 0.00010197199979409813; // Tf/m
+				fpd.FZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_Z) * Rvt2Km.tf_m; // Tf/m
 			if (fix_rx == RvtFixedEnum.kSpring)
-				fpd.FUX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_ROT_X) * 9.473508775751091e-06; // tf*m/rad
+				fpd.FUX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_ROT_X) * Rvt2Km.tfm; // tf*m/rad
 			if (fix_ry == RvtFixedEnum.kSpring)
-				fpd.FUY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_ROT_Y) * 9.473508775751091e-06; // tf*m/rad
+				fpd.FUY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_ROT_Y) * Rvt2Km.tfm; // tf*m/rad
 			if (fix_rz == RvtFixedEnum.kSpring)
-				fpd.FUZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_ROT_Z) * 9.473508775751091e-06; // tf*m/rad
+				fpd.FUZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_RESTRAINT_ROT_Z) * Rvt2Km.tfm; // tf*m/rad
 			return fpd;
 		}
 
@@ -263,13 +263,13 @@ namespace RalriZo
 			if ((int)fix_rx == (int)RvtValType.kFixed)
 				fpd.FUX = -1;
 			if (fix_x == (int)RvtValType.kSpring)
-				fpd.FX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_X) * 0.00033455380509874713;	// Tf/m2
+				fpd.FX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_X) * Rvt2Km.tf_m2;	// Tf/m2
 			if (fix_y == RvtFixedEnum.kSpring)
-				fpd.FY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_Y) * 0.00033455380509874713; // Tf/m2
+				fpd.FY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_Y) * Rvt2Km.tf_m2; // Tf/m2
 			if (fix_z == RvtFixedEnum.kSpring)
-				fpd.FZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_Z) * 0.00033455380509874713; // Tf/m2
+				fpd.FZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_Z) * Rvt2Km.tf_m2; // Tf/m2
 			if (fix_rx == RvtFixedEnum.kSpring)
-				fpd.FUX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_ROT_X) * 3.108106553724112e-05;
+				fpd.FUX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_LINEAR_RESTRAINT_ROT_X) * Rvt2Km.tfm_degree_m;
 			return fpd;
 		}
 
@@ -286,11 +286,11 @@ namespace RalriZo
 			if ((int)fix_z == (int)RvtValType.kFixed)
 				fpd.FZ = -1;
 			if (fix_x == (int)RvtValType.kSpring)
-				fpd.FX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_AREA_RESTRAINT_X) * 0.0010976174707964144;	// Tf/m3
+				fpd.FX = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_AREA_RESTRAINT_X) * Rvt2Km.tf_m2_m;	// Tf/m3
 			if (fix_y == RvtFixedEnum.kSpring)
-				fpd.FY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_AREA_RESTRAINT_Y) * 0.0010976174707964144; // Tf/m3
+				fpd.FY = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_AREA_RESTRAINT_Y) * Rvt2Km.tf_m2_m; // Tf/m3
 			if (fix_z == RvtFixedEnum.kSpring)
-				fpd.FZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_AREA_RESTRAINT_Z) * 0.0010976174707964144; // Tf/m3
+				fpd.FZ = ParamRvt.GetParamDbl(Bnd, BuiltInParameter.BOUNDARY_AREA_RESTRAINT_Z) * Rvt2Km.tf_m2_m; // Tf/m3
 			return fpd;
 		}
 	}

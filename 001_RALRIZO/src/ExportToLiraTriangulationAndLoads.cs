@@ -29,9 +29,9 @@ namespace RalriZo
                 facet.SolidNo = iSolid;
                 facet.FaceNo = iFace;
                 facet.Vertex = new KM.Point3D[3];
-                facet.Vertex[0] = (KM.Point3D)((MathD.Point3D)triangle.get_Vertex(0) * 304.8);
-                facet.Vertex[1] = (KM.Point3D)((MathD.Point3D)triangle.get_Vertex(1) * 304.8);
-                facet.Vertex[2] = (KM.Point3D)((MathD.Point3D)triangle.get_Vertex(2) * 304.8);
+                facet.Vertex[0] = (KM.Point3D)((MathD.Point3D)triangle.get_Vertex(0) * ParamRvt.FtToMm);
+                facet.Vertex[1] = (KM.Point3D)((MathD.Point3D)triangle.get_Vertex(1) * ParamRvt.FtToMm);
+                facet.Vertex[2] = (KM.Point3D)((MathD.Point3D)triangle.get_Vertex(2) * ParamRvt.FtToMm);
                 Dst.Add(facet);
             }
         }
@@ -173,9 +173,9 @@ namespace RalriZo
                 for (int iTri = 0; iTri < comp.TriangleCount; ++iTri)
                 {
                     TriangleInShellComponent tri = comp.GetTriangle(iTri);
-                    MathD.Point3D P0 = (MathD.Point3D)comp.GetVertex(tri.VertexIndex0) * 304.8;
-                    MathD.Point3D P1 = (MathD.Point3D)comp.GetVertex(tri.VertexIndex1) * 304.8;
-                    MathD.Point3D P2 = (MathD.Point3D)comp.GetVertex(tri.VertexIndex2) * 304.8;
+                    MathD.Point3D P0 = (MathD.Point3D)comp.GetVertex(tri.VertexIndex0) * ParamRvt.FtToMm;
+                    MathD.Point3D P1 = (MathD.Point3D)comp.GetVertex(tri.VertexIndex1) * ParamRvt.FtToMm;
+                    MathD.Point3D P2 = (MathD.Point3D)comp.GetVertex(tri.VertexIndex2) * ParamRvt.FtToMm;
                     double s0 = (P1 - P0).Len();
                     double s1 = (P2 - P0).Len();
                     double s2 = (P2 - P1).Len();
@@ -205,9 +205,9 @@ namespace RalriZo
                     facet.SolidNo = iSolid;
                     facet.FaceNo = iFace;
                     TriangleInShellComponent tri = comp.GetTriangle(iTri);
-                    facet.Vertex[0] = (KM.Point3D)((MathD.Point3D)comp.GetVertex(tri.VertexIndex0) * 304.8);
-                    facet.Vertex[1] = (KM.Point3D)((MathD.Point3D)comp.GetVertex(tri.VertexIndex1) * 304.8);
-                    facet.Vertex[2] = (KM.Point3D)((MathD.Point3D)comp.GetVertex(tri.VertexIndex2) * 304.8);
+                    facet.Vertex[0] = (KM.Point3D)((MathD.Point3D)comp.GetVertex(tri.VertexIndex0) * ParamRvt.FtToMm);
+                    facet.Vertex[1] = (KM.Point3D)((MathD.Point3D)comp.GetVertex(tri.VertexIndex1) * ParamRvt.FtToMm);
+                    facet.Vertex[2] = (KM.Point3D)((MathD.Point3D)comp.GetVertex(tri.VertexIndex2) * ParamRvt.FtToMm);
                     Dst.Add(facet);
                 }
 
@@ -385,7 +385,7 @@ namespace RalriZo
                     MathD.Vector3D PlaneOXM = (MathD.Vector3D)P.XVec;
                     MathD.Vector3D PlaneOYM = (MathD.Vector3D)P.YVec;
 
-                    KM.Point3D Pt = (KM.Point3D)(PlaneOrigM * 304.8);
+                    KM.Point3D Pt = (KM.Point3D)(PlaneOrigM * ParamRvt.FtToMm);
                     KM.Vector3D VecOX = (KM.Vector3D)PlaneOXM;
                     KM.Vector3D VecOY = (KM.Vector3D)PlaneOYM;
 
@@ -413,8 +413,8 @@ namespace RalriZo
             MathD.Point3D Pt1M = (MathD.Point3D)D.Pos.Pt1;
             MathD.Point3D Pt2M = (MathD.Point3D)D.Pos.Pt2;
 
-            Pt1M /= 304.8;
-            Pt2M /= 304.8;
+            Pt1M /= ParamRvt.FtToMm;
+            Pt2M /= ParamRvt.FtToMm;
             Transform RvtUcs0 = null;
             Transform RvtUcs1 = null;
             Element HostEl = GetDocument().GetElement(LnLd.HostElementId);
@@ -561,7 +561,7 @@ namespace RalriZo
                     MathD.Vector3D VecOX = (MathD.Vector3D)Tra.BasisX;
                     MathD.Vector3D VecOY = (MathD.Vector3D)Tra.BasisY;
                     MathD.Point3D Origin = (MathD.Point3D)Tra.Origin;
-                    Origin *= 304.8;        //переводим координаты из Revit ед. измерения в coding ед измерения.
+                    Origin *= ParamRvt.FtToMm;        //переводим координаты из Revit ед. измерения в coding ед измерения.
 
                     KM.Point3D Pt1 = (KM.Point3D)Origin;
                     KM.Vector3D V1 = (KM.Vector3D)VecOX;
@@ -593,7 +593,7 @@ namespace RalriZo
             }
 
             KM.KmLoadPointData D = new KM.KmLoadPointData();
-            D.Pos = (KM.Point3D)((MathD.Point3D)PtLd.Point * 304.8);
+            D.Pos = (KM.Point3D)((MathD.Point3D)PtLd.Point * ParamRvt.FtToMm);
             D.ForceDir = (KM.Vector3D)((MathD.Vector3D)PtLd.ForceVector).Norm();
             D.Force = ((MathD.Vector3D)PtLd.ForceVector).Len() * 3.108106553724111e-005;
             D.MomentDir = (KM.Vector3D)((MathD.Vector3D)PtLd.MomentVector).Norm();
@@ -701,10 +701,10 @@ namespace RalriZo
             bool bUnif = D.Force1 == D.Force2 && D.Moment1 == D.Moment2;
 
             // переводим в ед. измерения LIRA
-            D.Force1 *= 0.00010197199979409813;
-            D.Force2 *= 0.00010197199979409813;
-            D.Moment1 *= 3.108106553724111e-05;
-            D.Moment2 *= 3.108106553724111e-05;
+            D.Force1 *= Rvt2Km.tf_m;
+            D.Force2 *= Rvt2Km.tf_m;
+            D.Moment1 *= Rvt2Km.tfm_m;
+            D.Moment2 *= Rvt2Km.tfm_m;
             D.Lcs = 0;
             if (LnLd.OrientTo == LoadOrientTo.HostLocalCoordinateSystem)
             {

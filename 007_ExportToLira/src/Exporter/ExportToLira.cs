@@ -238,8 +238,8 @@ m_s_Frm.m_strExportLiraKm = m_s_Frm.editFileNameLiraKm.Text = Utility.GetDir(Lir
         return;
 
       KM.Line2D ln = new KM.Line2D();
-      ln.Pt1 = (KM.Point2D)((PT2D)(PT3D)Contour.EndPoint(curve, 0) * 304.8);
-      ln.Pt2 = (KM.Point2D)((PT2D)(PT3D)Contour.EndPoint(curve, 1) * 304.8);
+      ln.Pt1 = (KM.Point2D)((PT2D)(PT3D)Contour.EndPoint(curve, 0) * ParamRvt.FtToMm);
+      ln.Pt2 = (KM.Point2D)((PT2D)(PT3D)Contour.EndPoint(curve, 1) * ParamRvt.FtToMm);
       m_KmModel.GridAxes.AddGridLine(Grd.Name, ref ln);
     }
 
@@ -290,9 +290,9 @@ m_s_Frm.m_strExportLiraKm = m_s_Frm.editFileNameLiraKm.Text = Utility.GetDir(Lir
           XYZ pt1 = points[i - 1];
           XYZ pt2 = points[i];
           KM.Line3D ln;
-          ln.Pt1.x = pt1.X * 304.8; ln.Pt2.x = pt2.X * 304.8;
-          ln.Pt1.y = pt1.Y * 304.8; ln.Pt2.y = pt2.Y * 304.8;
-          ln.Pt1.z = pt1.Z * 304.8; ln.Pt2.z = pt2.Z * 304.8;
+          ln.Pt1.x = pt1.X * ParamRvt.FtToMm; ln.Pt2.x = pt2.X * ParamRvt.FtToMm;
+          ln.Pt1.y = pt1.Y * ParamRvt.FtToMm; ln.Pt2.y = pt2.Y * ParamRvt.FtToMm;
+          ln.Pt1.z = pt1.Z * ParamRvt.FtToMm; ln.Pt2.z = pt2.Z * ParamRvt.FtToMm;
           if (MK.Eq(ln.Pt1.x, ln.Pt2.x, 1e-05) && MK.Eq(ln.Pt1.y, ln.Pt2.y, 1e-05) && MK.Eq(ln.Pt1.z, ln.Pt2.z, 1e-05))
             continue;
 

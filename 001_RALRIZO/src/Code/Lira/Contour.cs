@@ -301,7 +301,7 @@ namespace MathD
                 ExportToLira.Dispose(Pts);
             }
 
-            KM.Point3D Pt0 = (KM.Point3D)(Ln.P0 * 304.8);
+            KM.Point3D Pt0 = (KM.Point3D)(Ln.P0 * ParamRvt.FtToMm);
 
             KM.Vector3D XV = (KM.Vector3D)(Ln.P1 - Ln.P0);
             KM.Vector3D YV = (KM.Vector3D)((Ln.P1 - Ln.P0) * (PtMax - Ln.P0) * (Ln.P1 - Ln.P0));
@@ -319,7 +319,7 @@ namespace MathD
                 IList<XYZ> Pts = Curv.Tessellate();
                 foreach (XYZ Pt in Pts)
                 {
-                    Point3D Pt1 = (Point3D)Pt * 304.8;
+                    Point3D Pt1 = (Point3D)Pt * ParamRvt.FtToMm;
                     double z = MathKm.Transform(Pt1, Ucs, null).z;
                     if (Math.Abs(z) > 1e-05)
                     {
@@ -350,8 +350,8 @@ namespace MathD
             {
                 Line Ln = Curv as Line;
                 Line3D Ln1 = new Line3D((Point3D)EndPoint(Ln, 0), (Point3D)EndPoint(Ln, 1));
-                Ln1.P0 = MathKm.Transform(Ln1.P0 * 304.8, Ucs, null);
-                Ln1.P1 = MathKm.Transform(Ln1.P1 * 304.8, Ucs, null);
+                Ln1.P0 = MathKm.Transform(Ln1.P0 * ParamRvt.FtToMm, Ucs, null);
+                Ln1.P1 = MathKm.Transform(Ln1.P1 * ParamRvt.FtToMm, Ucs, null);
 
                 if (Ln1.P0 == Ln1.P1)
                     return;
@@ -369,13 +369,13 @@ namespace MathD
             {
                 Arc Arc1 = Curv as Arc;
                 Line2D Ln;
-                Ln.P0 = (Point2D)MathKm.Transform((Point3D)EndPoint(Arc1, 0) * 304.8, Ucs, null);
-                Ln.P1 = (Point2D)MathKm.Transform((Point3D)EndPoint(Arc1, 1) * 304.8, Ucs, null);
+                Ln.P0 = (Point2D)MathKm.Transform((Point3D)EndPoint(Arc1, 0) * ParamRvt.FtToMm, Ucs, null);
+                Ln.P1 = (Point2D)MathKm.Transform((Point3D)EndPoint(Arc1, 1) * ParamRvt.FtToMm, Ucs, null);
 
-                Point2D C = (Point2D)MathKm.Transform((Point3D)Arc1.Center * 304.8, Ucs ,null);
-                Point2D Pm = (Point2D)MathKm.Transform((Point3D)Curv.Evaluate(0.5, true) * 304.8, Ucs, null);
+                Point2D C = (Point2D)MathKm.Transform((Point3D)Arc1.Center * ParamRvt.FtToMm, Ucs ,null);
+                Point2D Pm = (Point2D)MathKm.Transform((Point3D)Curv.Evaluate(0.5, true) * ParamRvt.FtToMm, Ucs, null);
                 if (Ln.P0 == Ln.P1 && C - Pm == -(C-Ln.P0))
-                    AppendCircle(C, Arc1.Radius * 304.8, ref bContourFinished);
+                    AppendCircle(C, Arc1.Radius * ParamRvt.FtToMm, ref bContourFinished);
                 else
                     AppendArc(Ln, C, Pm, ref bContourFinished);
             }
@@ -385,7 +385,7 @@ namespace MathD
                 for (Int32 i = 0, iLen = ExportToLira.GetSize(Pts); i < iLen; i++)
                 { 
                     Point3D Pt = (Point3D)ExportToLira.GetItem(Pts, i);
-                    Pt = MathKm.Transform(Pt * 304.8, Ucs, null);
+                    Pt = MathKm.Transform(Pt * ParamRvt.FtToMm, Ucs, null);
                     if (Math.Abs(Pt.z) > 1e-05)
                         throw new Exceptions.ContourException(Exceptions.ContourException.Coz.kNoFlat);
 
