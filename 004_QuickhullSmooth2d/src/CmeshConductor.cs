@@ -26,36 +26,36 @@ namespace mshConductor
             string str;
             if ((path != null) && (path.Length >= 4))
             {
-                string text1 = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-                if (!text1.Equals("."))
+                string decimalSeparator = Thread.CurrentThread.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+                if (!decimalSeparator.Equals("."))
                 {
                     this.ErrorArr.Add(Module1.GetMessage(this.leng, mshMsg.NOTCORRECTSEPDECIMAL));
                     GC.KeepAlive(this);
                     return false;
                 }
-                short num1 = 2;
-                List<string> list1 = new List<string>();
-                List<string> list2 = new List<string>();
-                List<string> list3 = new List<string>();
-                List<string> list4 = new List<string>();
-                List<string> list5 = new List<string>();
-                List<string> list6 = new List<string>();
+                short dimension = 2;
+                List<string> vertexLines = new List<string>();
+                List<string> edgeLines = new List<string>();
+                List<string> triangleLines = new List<string>();
+                List<string> quadrilateralLines = new List<string>();
+                List<string> tetrahedronLines = new List<string>();
+                List<string> hexahedronLines = new List<string>();
                 if (File.Exists(path))
                 {
-                    StreamReader reader1 = File.OpenText(path);
+                    StreamReader reader = File.OpenText(path);
                     try
                     {
                         str = null;
-                        bool flag1 = false;
-                        bool flag2 = false;
-                        bool flag3 = false;
-                        bool flag4 = false;
-                        bool flag5 = false;
-                        bool flag6 = false;
-                        bool flag7 = false;
+                        bool inDimension = false;
+                        bool inVertices = false;
+                        bool inEdges = false;
+                        bool inTriangles = false;
+                        bool inQuadrilaterals = false;
+                        bool inTetrahedra = false;
+                        bool inHexahedra = false;
                         while (true)
                         {
-                            str = reader1.ReadLine();
+                            str = reader.ReadLine();
                             if (str == null)
                             {
                                 break;
@@ -64,13 +64,13 @@ namespace mshConductor
                             str = str.Trim();
                             if (str.Equals("dimension") || str.StartsWith("dimension ") || str.StartsWith("dimension\t"))
                             {
-                                flag1 = true;
-                                flag2 = false;
-                                flag3 = false;
-                                flag4 = false;
-                                flag5 = false;
-                                flag6 = false;
-                                flag7 = false;
+                                inDimension = true;
+                                inVertices = false;
+                                inEdges = false;
+                                inTriangles = false;
+                                inQuadrilaterals = false;
+                                inTetrahedra = false;
+                                inHexahedra = false;
                                 str = str.Substring(9).Trim();
                                 if (str.Length == 0)
                                 {
@@ -79,140 +79,139 @@ namespace mshConductor
                             }
                             if (str.Equals("vertices"))
                             {
-                                flag1 = false;
-                                flag2 = true;
-                                flag3 = false;
-                                flag4 = false;
-                                flag5 = false;
-                                flag6 = false;
-                                flag7 = false;
+                                inDimension = false;
+                                inVertices = true;
+                                inEdges = false;
+                                inTriangles = false;
+                                inQuadrilaterals = false;
+                                inTetrahedra = false;
+                                inHexahedra = false;
                                 continue;
                             }
                             if (str.Equals("edges"))
                             {
-                                flag1 = false;
-                                flag2 = false;
-                                flag3 = true;
-                                flag4 = false;
-                                flag5 = false;
-                                flag6 = false;
-                                flag7 = false;
+                                inDimension = false;
+                                inVertices = false;
+                                inEdges = true;
+                                inTriangles = false;
+                                inQuadrilaterals = false;
+                                inTetrahedra = false;
+                                inHexahedra = false;
                                 continue;
                             }
                             if (str.Equals("triangles"))
                             {
-                                flag1 = false;
-                                flag2 = false;
-                                flag3 = false;
-                                flag4 = true;
-                                flag5 = false;
-                                flag6 = false;
-                                flag7 = false;
+                                inDimension = false;
+                                inVertices = false;
+                                inEdges = false;
+                                inTriangles = true;
+                                inQuadrilaterals = false;
+                                inTetrahedra = false;
+                                inHexahedra = false;
                                 continue;
                             }
                             if (str.Equals("quadrilaterals"))
                             {
-                                flag1 = false;
-                                flag2 = false;
-                                flag3 = false;
-                                flag4 = false;
-                                flag5 = true;
-                                flag6 = false;
-                                flag7 = false;
+                                inDimension = false;
+                                inVertices = false;
+                                inEdges = false;
+                                inTriangles = false;
+                                inQuadrilaterals = true;
+                                inTetrahedra = false;
+                                inHexahedra = false;
                                 continue;
                             }
                             if (str.Equals("tetrahedra"))
                             {
-                                flag1 = false;
-                                flag2 = false;
-                                flag3 = false;
-                                flag4 = false;
-                                flag5 = false;
-                                flag6 = true;
-                                flag7 = false;
+                                inDimension = false;
+                                inVertices = false;
+                                inEdges = false;
+                                inTriangles = false;
+                                inQuadrilaterals = false;
+                                inTetrahedra = true;
+                                inHexahedra = false;
                                 continue;
                             }
                             if (str.Equals("hexaedra"))
                             {
-                                flag1 = false;
-                                flag2 = false;
-                                flag3 = false;
-                                flag4 = false;
-                                flag5 = false;
-                                flag6 = false;
-                                flag7 = true;
+                                inDimension = false;
+                                inVertices = false;
+                                inEdges = false;
+                                inTriangles = false;
+                                inQuadrilaterals = false;
+                                inTetrahedra = false;
+                                inHexahedra = true;
                                 continue;
                             }
                             if (str.Equals("end") || str.Equals("normals") || str.Equals("tangents") || str.Equals("normalatvertices") || str.Equals("normalattrianglevertices") || str.Equals("normalatquadrilateralvertices") || str.Equals("tangentatedges"))
                             {
-                                flag1 = false;
-                                flag2 = false;
-                                flag3 = false;
-                                flag4 = false;
-                                flag5 = false;
-                                flag6 = false;
-                                flag7 = false;
+                                inDimension = false;
+                                inVertices = false;
+                                inEdges = false;
+                                inTriangles = false;
+                                inQuadrilaterals = false;
+                                inTetrahedra = false;
+                                inHexahedra = false;
                                 continue;
                             }
-                            if (flag1)
+                            if (inDimension)
                             {
-                                string[] textArray1 = str.Split(new char[2]
+                                string[] parts = str.Split(new char[2]
                                 {
                                     ' ',
                                     '\t'
                                 });
-                                if (textArray1.Length != 1)
+                                if (parts.Length != 1)
                                 {
                                     continue;
                                 }
                                 try
                                 {
-                                    num1 = (short)int.Parse(textArray1[0]);
+                                    dimension = (short)int.Parse(parts[0]);
                                 }
-                                catch (FormatException exception1)
+                                catch (FormatException)
                                 {
                                     this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.DIMENSIONISABSENT) + str));
                                 }
-                                if (num1 != 2)
+                                if (dimension != 2)
                                 {
-                                    short num5 = ((num1 == 3) ? num1 : ((short)2));
-                                    num1 = num5;
+                                    dimension = ((dimension == 3) ? dimension : ((short)2));
                                 }
-                                flag1 = false;
+                                inDimension = false;
                                 continue;
                             }
-                            if (flag2)
+                            if (inVertices)
                             {
-                                list1.Add(str);
+                                vertexLines.Add(str);
                                 continue;
                             }
-                            if (flag3)
+                            if (inEdges)
                             {
-                                list2.Add(str);
+                                edgeLines.Add(str);
                                 continue;
                             }
-                            if (flag4)
+                            if (inTriangles)
                             {
-                                list3.Add(str);
+                                triangleLines.Add(str);
                                 continue;
                             }
-                            if (flag5)
+                            if (inQuadrilaterals)
                             {
-                                list4.Add(str);
+                                quadrilateralLines.Add(str);
                                 continue;
                             }
-                            if (flag6)
+                            if (inTetrahedra)
                             {
-                                list5.Add(str);
+                                tetrahedronLines.Add(str);
                                 continue;
                             }
-                            if (flag7)
+                            if (inHexahedra)
                             {
-                                list6.Add(str);
+                                hexahedronLines.Add(str);
                             }
                         }
                     }
-                    catch (FormatException exception2)
+                    catch (FormatException)
                     {
                         this.ErrorArr.Add(Module1.GetMessage(this.leng, mshMsg.FAILEDTOLOADASTRINGFROMTHEFILE));
                         GC.KeepAlive(this);
@@ -220,42 +219,42 @@ namespace mshConductor
                     }
                     finally
                     {
-                        if (reader1 != null)
+                        if (reader != null)
                         {
-                            ((IDisposable)reader1).Dispose();
+                            reader.Dispose();
                         }
                     }
                 }
-                if (list1.Count == 0)
+                if (vertexLines.Count == 0)
                 {
                     this.ErrorArr.Add(Module1.GetMessage(this.leng, mshMsg.NODESAREABSENT));
                     GC.KeepAlive(this);
                     return false;
                 }
-                if (((list2.Count == 0) && (list3.Count == 0)) && ((list4.Count == 0) && (list5.Count == 0)) && (list6.Count == 0))
+                if (((edgeLines.Count == 0) && (triangleLines.Count == 0)) && ((quadrilateralLines.Count == 0) && (tetrahedronLines.Count == 0)) && (hexahedronLines.Count == 0))
                 {
                     this.ErrorArr.Add(Module1.GetMessage(this.leng, mshMsg.ELEMENTSAREABSENT));
                     GC.KeepAlive(this);
                     return false;
                 }
-                if (!this.ParseNodes(list1, num1))
+                if (!this.ParseNodes(vertexLines, dimension))
                 {
                     this.ErrorArr.Add(Module1.GetMessage(this.leng, mshMsg.NODESCANNOTBEREAD));
                     GC.KeepAlive(this);
                     return false;
                 }
-                list1.Clear();
-                if (!this.ParseElements(list2, list3, list4, list5, list6))
+                vertexLines.Clear();
+                if (!this.ParseElements(edgeLines, triangleLines, quadrilateralLines, tetrahedronLines, hexahedronLines))
                 {
                     this.ErrorArr.Add(Module1.GetMessage(this.leng, mshMsg.ELEMENTSCANNOTBEREAD));
                     GC.KeepAlive(this);
                     return false;
                 }
-                list2.Clear();
-                list3.Clear();
-                list4.Clear();
-                list5.Clear();
-                list6.Clear();
+                edgeLines.Clear();
+                triangleLines.Clear();
+                quadrilateralLines.Clear();
+                tetrahedronLines.Clear();
+                hexahedronLines.Clear();
                 GC.KeepAlive(this);
                 return true;
             }
@@ -270,59 +269,59 @@ namespace mshConductor
         {
             if ((MeshVertices != null) && (MeshVertices.Count >= 3))
             {
-                int num1 = 0;
+                int count = 0;
                 try
                 {
-                    num1 = int.Parse(MeshVertices[0]);
+                    count = int.Parse(MeshVertices[0]);
                 }
-                catch (FormatException exception1)
+                catch (FormatException)
                 {
                     this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFNODESISABSENT) + MeshVertices[0]));
                     return false;
                 }
-                this.NodeArr = new List<mshNode>((num1 - 1));
-                for (int num2 = 1; num2 <= num1; num2++)
+                this.NodeArr = new List<mshNode>((count - 1));
+                for (int i = 1; i <= count; i++)
                 {
-                    if (num2 < MeshVertices.Count)
+                    if (i < MeshVertices.Count)
                     {
-                        string[] textArray1 = MeshVertices[num2].Split(new char[2]
+                        string[] parts = MeshVertices[i].Split(new char[2]
                         {
                             ' ',
                             '\t'
                         });
-                        textArray1 = this.RemoveBlankLines(textArray1);
-                        mshNode node1 = new mshNode();
+                        parts = this.RemoveBlankLines(parts);
+                        mshNode node = new mshNode();
                         if ((MeshDimension != 3) && (MeshDimension != 2))
                         {
-                            this.NodeArr.Add(node1);
+                            this.NodeArr.Add(node);
                             continue;
                         }
-                        if ((MeshDimension == 3) ? (textArray1.Length < 3) : (textArray1.Length < 2))
+                        if ((MeshDimension == 3) ? (parts.Length < 3) : (parts.Length < 2))
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINNODESURCEFILE) + MeshVertices[num2]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINNODESURCEFILE) + MeshVertices[i]));
                             return false;
                         }
-                        node1.src = MeshVertices[num2];
+                        node.src = MeshVertices[i];
                         try
                         {
-                            node1.number = num2;
-                            node1.x = double.Parse(textArray1[0]);
-                            node1.y = double.Parse(textArray1[1]);
+                            node.number = i;
+                            node.x = double.Parse(parts[0]);
+                            node.y = double.Parse(parts[1]);
                             if (MeshDimension == 2)
                             {
-                                node1.z = 0;
+                                node.z = 0;
                             }
                             else
                             {
-                                node1.z = double.Parse(textArray1[2]);
+                                node.z = double.Parse(parts[2]);
                             }
                         }
-                        catch (FormatException exception2)
+                        catch (FormatException)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINNODESURCEFILE) + MeshVertices[num2]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINNODESURCEFILE) + MeshVertices[i]));
                             return false;
                         }
-                        this.NodeArr.Add(node1);
+                        this.NodeArr.Add(node);
                     }
                 }
                 GC.KeepAlive(this);
@@ -341,251 +340,246 @@ namespace mshConductor
                 GC.KeepAlive(this);
                 return false;
             }
-            ElementLira ele_1;
+            ElementLira edge;
             if (MeshEdges.Count > 1)
             {
-                int num1 = 0;
+                int count = 0;
                 try
                 {
-                    num1 = int.Parse(MeshEdges[0]);
+                    count = int.Parse(MeshEdges[0]);
                 }
-                catch (FormatException exception1)
+                catch (FormatException)
                 {
-                    string text1 = MeshEdges[0];
-                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + text1));
+                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + MeshEdges[0]));
                     GC.KeepAlive(this);
                     return false;
                 }
-                for (int num2 = 1; num2 <= num1; num2++)
+                for (int i = 1; i <= count; i++)
                 {
-                    if (num2 < MeshEdges.Count)
+                    if (i < MeshEdges.Count)
                     {
-                        string[] textArray1 = MeshEdges[num2].Split(new char[2]
+                        string[] parts = MeshEdges[i].Split(new char[2]
                         {
                             ' ',
                             '\t'
                         });
-                        textArray1 = this.RemoveBlankLines(textArray1);
-                        if (textArray1.Length < 2)
+                        parts = this.RemoveBlankLines(parts);
+                        if (parts.Length < 2)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshEdges[num2]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshEdges[i]));
                             continue;
                         }
-                        ele_1 = new ElementLira();
-                        ele_1.elType = ElType.FE_SEGMENT;
+                        edge = new ElementLira();
+                        edge.elType = ElType.FE_SEGMENT;
                         try
                         {
-                            ele_1.Nodes.Add((int.Parse(textArray1[0]) - 1));
-                            ele_1.Nodes.Add((int.Parse(textArray1[1]) - 1));
-                            ele_1.src = MeshEdges[num2];
-                            ele_1.korrekt = true;
+                            edge.Nodes.Add((int.Parse(parts[0]) - 1));
+                            edge.Nodes.Add((int.Parse(parts[1]) - 1));
+                            edge.src = MeshEdges[i];
+                            edge.korrekt = true;
                         }
-                        catch (FormatException exception2)
+                        catch (FormatException)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshEdges[num2]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshEdges[i]));
                             continue;
                         }
-                        this.ElementLiraArr.Add(ele_1);
+                        this.ElementLiraArr.Add(edge);
                     }
                 }
             }
             if (MeshTriangles.Count > 1)
             {
-                int num3 = 0;
+                int count = 0;
                 try
                 {
-                    num3 = int.Parse(MeshTriangles[0]);
+                    count = int.Parse(MeshTriangles[0]);
                 }
-                catch (FormatException exception3)
+                catch (FormatException)
                 {
-                    string text2 = MeshTriangles[0];
-                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + text2));
+                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + MeshTriangles[0]));
                     GC.KeepAlive(this);
                     return false;
                 }
-                for (int num4 = 1; num4 <= num3; num4++)
+                for (int i = 1; i <= count; i++)
                 {
-                    if (num4 < MeshTriangles.Count)
+                    if (i < MeshTriangles.Count)
                     {
-                        string[] textArray2 = MeshTriangles[num4].Split(new char[2]
+                        string[] parts = MeshTriangles[i].Split(new char[2]
                         {
                             ' ',
                             '\t'
                         });
-                        textArray2 = this.RemoveBlankLines(textArray2);
-                        if (textArray2.Length < 3)
+                        parts = this.RemoveBlankLines(parts);
+                        if (parts.Length < 3)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTriangles[num4]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTriangles[i]));
                             continue;
                         }
-                        ElementLira ele_2 = new ElementLira();
-                        ele_2.elType = ElType.FE_TRIANGLE;
+                        ElementLira triangle = new ElementLira();
+                        triangle.elType = ElType.FE_TRIANGLE;
                         try
                         {
-                            ele_2.Nodes.Add((int.Parse(textArray2[0]) - 1));
-                            ele_2.Nodes.Add((int.Parse(textArray2[1]) - 1));
-                            ele_2.Nodes.Add((int.Parse(textArray2[2]) - 1));
-                            ele_2.src = MeshTriangles[num4];
-                            ele_2.korrekt = true;
+                            triangle.Nodes.Add((int.Parse(parts[0]) - 1));
+                            triangle.Nodes.Add((int.Parse(parts[1]) - 1));
+                            triangle.Nodes.Add((int.Parse(parts[2]) - 1));
+                            triangle.src = MeshTriangles[i];
+                            triangle.korrekt = true;
                         }
-                        catch (FormatException exception4)
+                        catch (FormatException)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTriangles[num4]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTriangles[i]));
                             continue;
                         }
-                        this.ElementLiraArr.Add(ele_2);
+                        this.ElementLiraArr.Add(triangle);
                     }
                 }
             }
             if (MeshQuadrilaterals.Count > 1)
             {
-                int num5 = 0;
+                int count = 0;
                 try
                 {
-                    num5 = int.Parse(MeshQuadrilaterals[0]);
+                    count = int.Parse(MeshQuadrilaterals[0]);
                 }
-                catch (FormatException exception5)
+                catch (FormatException)
                 {
-                    string text3 = MeshQuadrilaterals[0];
-                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + text3));
+                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + MeshQuadrilaterals[0]));
                     GC.KeepAlive(this);
                     return false;
                 }
-                for (int num6 = 1; num6 <= num5; num6++)
+                for (int i = 1; i <= count; i++)
                 {
-                    if (num6 < MeshQuadrilaterals.Count)
+                    if (i < MeshQuadrilaterals.Count)
                     {
-                        string[] textArray3 = MeshQuadrilaterals[num6].Split(new char[2]
+                        string[] parts = MeshQuadrilaterals[i].Split(new char[2]
                         {
                             ' ',
                             '\t'
                         });
-                        textArray3 = this.RemoveBlankLines(textArray3);
-                        if (textArray3.Length < 4)
+                        parts = this.RemoveBlankLines(parts);
+                        if (parts.Length < 4)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshQuadrilaterals[num6]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshQuadrilaterals[i]));
                             continue;
                         }
-                        ElementLira ele_3 = new ElementLira();
-                        ele_3.elType = ElType.FE_BILINEARQUADRILATERAL;
+                        ElementLira quadrilateral = new ElementLira();
+                        quadrilateral.elType = ElType.FE_BILINEARQUADRILATERAL;
                         try
                         {
-                            ele_3.Nodes.Add((int.Parse(textArray3[0]) - 1));
-                            ele_3.Nodes.Add((int.Parse(textArray3[1]) - 1));
-                            ele_3.Nodes.Add((int.Parse(textArray3[3]) - 1));
-                            ele_3.Nodes.Add((int.Parse(textArray3[2]) - 1));
-                            ele_3.src = MeshQuadrilaterals[num6];
-                            ele_3.korrekt = true;
+                            quadrilateral.Nodes.Add((int.Parse(parts[0]) - 1));
+                            quadrilateral.Nodes.Add((int.Parse(parts[1]) - 1));
+                            quadrilateral.Nodes.Add((int.Parse(parts[3]) - 1));
+                            quadrilateral.Nodes.Add((int.Parse(parts[2]) - 1));
+                            quadrilateral.src = MeshQuadrilaterals[i];
+                            quadrilateral.korrekt = true;
                         }
-                        catch (FormatException exception6)
+                        catch (FormatException)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshQuadrilaterals[num6]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshQuadrilaterals[i]));
                             continue;
                         }
-                        this.ElementLiraArr.Add(ele_3);
+                        this.ElementLiraArr.Add(quadrilateral);
                     }
                 }
             }
 
             if (MeshTetrahedra.Count > 1)
             {
-                int num7 = 0;
+                int count = 0;
                 try
                 {
-                    num7 = int.Parse(MeshTetrahedra[0]);
+                    count = int.Parse(MeshTetrahedra[0]);
                 }
-                catch (FormatException exception7)
+                catch (FormatException)
                 {
-                    string text4 = MeshTetrahedra[0];
-                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + text4));
+                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + MeshTetrahedra[0]));
                     GC.KeepAlive(this);
                     return false;
                 }
-                for (int num8 = 1; num8 <= num7; num8++)
+                for (int i = 1; i <= count; i++)
                 {
-                    if (num8 < MeshTetrahedra.Count)
+                    if (i < MeshTetrahedra.Count)
                     {
-                        string[] textArray4 = MeshTetrahedra[num8].Split(new char[2]
+                        string[] parts = MeshTetrahedra[i].Split(new char[2]
                         {
                             ' ',
                             '\t'
                         });
-                        textArray4 = this.RemoveBlankLines(textArray4);
-                        if (textArray4.Length < 4)
+                        parts = this.RemoveBlankLines(parts);
+                        if (parts.Length < 4)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTetrahedra[num8]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTetrahedra[i]));
                             continue;
                         }
-                        ElementLira ele_4 = new ElementLira();
-                        ele_4.elType = ElType.FE_LINEARTETRAHEDRON;
+                        ElementLira tetrahedron = new ElementLira();
+                        tetrahedron.elType = ElType.FE_LINEARTETRAHEDRON;
                         try
                         {
-                            ele_4.Nodes.Add((int.Parse(textArray4[0]) - 1));
-                            ele_4.Nodes.Add((int.Parse(textArray4[1]) - 1));
-                            ele_4.Nodes.Add((int.Parse(textArray4[2]) - 1));
-                            ele_4.Nodes.Add((int.Parse(textArray4[3]) - 1));
-                            ele_4.src = MeshTetrahedra[num8];
-                            ele_4.korrekt = true;
+                            tetrahedron.Nodes.Add((int.Parse(parts[0]) - 1));
+                            tetrahedron.Nodes.Add((int.Parse(parts[1]) - 1));
+                            tetrahedron.Nodes.Add((int.Parse(parts[2]) - 1));
+                            tetrahedron.Nodes.Add((int.Parse(parts[3]) - 1));
+                            tetrahedron.src = MeshTetrahedra[i];
+                            tetrahedron.korrekt = true;
                         }
-                        catch (FormatException exception8)
+                        catch (FormatException)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTetrahedra[num8]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshTetrahedra[i]));
                             continue;
                         }
-                        this.ElementLiraArr.Add(ele_4);
+                        this.ElementLiraArr.Add(tetrahedron);
                     }
                 }
             }
             if (MeshHexaedra.Count > 1)
             {
-                int num9 = 0;
+                int count = 0;
                 try
                 {
-                    num9 = int.Parse(MeshHexaedra[0]);
+                    count = int.Parse(MeshHexaedra[0]);
                 }
-                catch (FormatException exception9)
+                catch (FormatException)
                 {
-                    string text5 = MeshHexaedra[0];
-                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + text5));
+                    this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.NUMBEROFELEMENTSISABSENT) + MeshHexaedra[0]));
                     GC.KeepAlive(this);
                     return false;
                 }
-                for (int num10 = 1; num10 <= num9; num10++)
+                for (int i = 1; i <= count; i++)
                 {
-                    if (num10 < MeshHexaedra.Count)
+                    if (i < MeshHexaedra.Count)
                     {
-                        string[] textArray5 = MeshHexaedra[num10].Split(new char[2]
+                        string[] parts = MeshHexaedra[i].Split(new char[2]
                         {
                             ' ',
                             '\t'
                         });
-                        textArray5 = this.RemoveBlankLines(textArray5);
-                        if (textArray5.Length < 8)
+                        parts = this.RemoveBlankLines(parts);
+                        if (parts.Length < 8)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshHexaedra[num10]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshHexaedra[i]));
                             continue;
                         }
-                        ElementLira ele_5 = new ElementLira();
-                        ele_5.elType = ElType.FE_TRILINEARHEXAHEDRON;
+                        ElementLira hexahedron = new ElementLira();
+                        hexahedron.elType = ElType.FE_TRILINEARHEXAHEDRON;
                         try
                         {
-                            ele_5.Nodes.Add((int.Parse(textArray5[0]) - 1));
-                            ele_5.Nodes.Add((int.Parse(textArray5[1]) - 1));
-                            ele_5.Nodes.Add((int.Parse(textArray5[3]) - 1));
-                            ele_5.Nodes.Add((int.Parse(textArray5[2]) - 1));
-                            ele_5.Nodes.Add((int.Parse(textArray5[4]) - 1));
-                            ele_5.Nodes.Add((int.Parse(textArray5[5]) - 1));
-                            ele_5.Nodes.Add((int.Parse(textArray5[7]) - 1));
-                            ele_5.Nodes.Add((int.Parse(textArray5[6]) - 1));
-                            ele_5.src = MeshHexaedra[num10];
-                            ele_5.korrekt = true;
+                            hexahedron.Nodes.Add((int.Parse(parts[0]) - 1));
+                            hexahedron.Nodes.Add((int.Parse(parts[1]) - 1));
+                            hexahedron.Nodes.Add((int.Parse(parts[3]) - 1));
+                            hexahedron.Nodes.Add((int.Parse(parts[2]) - 1));
+                            hexahedron.Nodes.Add((int.Parse(parts[4]) - 1));
+                            hexahedron.Nodes.Add((int.Parse(parts[5]) - 1));
+                            hexahedron.Nodes.Add((int.Parse(parts[7]) - 1));
+                            hexahedron.Nodes.Add((int.Parse(parts[6]) - 1));
+                            hexahedron.src = MeshHexaedra[i];
+                            hexahedron.korrekt = true;
                         }
-                        catch (FormatException exception10)
+                        catch (FormatException)
                         {
-                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshHexaedra[num10]));
+                            this.ErrorArr.Add((Module1.GetMessage(this.leng, mshMsg.ERRORINELEMENTSURCEFILE) + MeshHexaedra[i]));
                             continue;
                         }
-                        this.ElementLiraArr.Add(ele_5);
+                        this.ElementLiraArr.Add(hexahedron);
                     }
                 }
             }
@@ -597,26 +591,26 @@ namespace mshConductor
         {
             if (strArr != null)
             {
-                int num1 = strArr.Length;
-                if (num1 > 0)
+                int length = strArr.Length;
+                if (length > 0)
                 {
-                    string[] textArray1 = new string[num1];
-                    int num4 = 0;
-                    for (int num2 = 0; num2 < strArr.Length; num2++)
+                    string[] words = new string[length];
+                    int count = 0;
+                    for (int i = 0; i < strArr.Length; i++)
                     {
-                        if (strArr[num2].Length > 0)
+                        if (strArr[i].Length > 0)
                         {
-                            textArray1[num4] = strArr[num2];
-                            num4++;
+                            words[count] = strArr[i];
+                            count++;
                         }
                     }
-                    string[] textArray2 = new string[num4];
-                    for (int num3 = 0; num3 < num4; num3++)
+                    string[] result = new string[count];
+                    for (int i = 0; i < count; i++)
                     {
-                        textArray2[num3] = textArray1[num3];
+                        result[i] = words[i];
                     }
                     GC.KeepAlive(this);
-                    return textArray2;
+                    return result;
                 }
             }
             return strArr;
