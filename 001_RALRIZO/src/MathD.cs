@@ -95,10 +95,9 @@ namespace MathD
 
         public Vector2D Rotate(double fAngle)
         {
-            double d = Math.Cos((fAngle * 3.1415926535897931) / 180.0);
-            double num2 = Math.Sin((fAngle * 3.1415926535897931) / 180.0);
-            Vector2D vectord = new Vector2D((this.x * d) - (this.y * num2), (this.x * num2) + (this.y * d));
-            this = vectord;
+            double cos = Math.Cos((fAngle * Math.PI) / 180.0);
+            double sin = Math.Sin((fAngle * Math.PI) / 180.0);
+            this = new Vector2D((this.x * cos) - (this.y * sin), (this.x * sin) + (this.y * cos));
             return this;
         }
 
@@ -125,17 +124,17 @@ namespace MathD
 
         public static double Angle(Vector2D V1, Vector2D V2)
         {
-            double num = ((Math.Atan2(V2.y, V2.x) - Math.Atan2(V1.y, V1.x)) * 180.0) / 3.1415926535897931;
-            num %= 360.0;
-            if (num <= -180.0)
+            double angle = ((Math.Atan2(V2.y, V2.x) - Math.Atan2(V1.y, V1.x)) * 180.0) / Math.PI;
+            angle %= 360.0;
+            if (angle <= -180.0)
             {
-                num += 360.0;
+                angle += 360.0;
             }
-            if (num > 180.0)
+            if (angle > 180.0)
             {
-                num -= 360.0;
+                angle -= 360.0;
             }
-            return num;
+            return angle;
         }
 
         public static double operator %(Vector2D V1, Vector2D V2)
@@ -171,22 +170,19 @@ namespace MathD
 
         public static bool GetVertLineProjection(Point2D H, Point3D P1, Point3D P2, Point3D P3, ref double pfZ)
         {
-            double num = H.x - P1.x;
-            double num2 = H.x - P2.x;
-            double num3 = H.x - P3.x;
-            double num4 = H.y - P1.y;
-            double num5 = H.y - P2.y;
-            double num6 = H.y - P3.y;
-            double num7 = P1.z;
-            double num8 = P2.z;
-            double num9 = P3.z;
-            double num10 = (((((num * num5) + (num2 * num6)) + (num3 * num4)) - (num * num6)) - (num2 * num4)) - (num3 * num5);
-            double num11 = (((((num * num5 * num9) + (num2 * num6 * num7)) + (num3 * num4 * num8)) - (num * num6 * num8)) - (num2 * num4 * num9)) - (num3 * num5 * num7);
-            if (Math.Abs(num10) < c_fPrecision)
+            double dx1 = H.x - P1.x;
+            double dx2 = H.x - P2.x;
+            double dx3 = H.x - P3.x;
+            double dy1 = H.y - P1.y;
+            double dy2 = H.y - P2.y;
+            double dy3 = H.y - P3.y;
+            double det = (((((dx1 * dy2) + (dx2 * dy3)) + (dx3 * dy1)) - (dx1 * dy3)) - (dx2 * dy1)) - (dx3 * dy2);
+            double detZ = (((((dx1 * dy2 * P3.z) + (dx2 * dy3 * P1.z)) + (dx3 * dy1 * P2.z)) - (dx1 * dy3 * P2.z)) - (dx2 * dy1 * P3.z)) - (dx3 * dy2 * P1.z);
+            if (Math.Abs(det) < c_fPrecision)
             {
                 return false;
             }
-            pfZ = num11 / num10;
+            pfZ = detZ / det;
             return true;
         }
 
@@ -370,77 +366,77 @@ namespace MathD
             uint index;
             if (Ls.Length >= 2)
             {
-                bool[] flagArray = new bool[Ls.Length];
-                bool[] flagArray2 = new bool[Ls.Length];
-                System.Collections.Generic.LinkedList<uint> list = new System.Collections.Generic.LinkedList<uint>();
-                list.AddLast(0);
-                flagArray[0] = true;
+                bool[] used = new bool[Ls.Length];
+                bool[] inverted = new bool[Ls.Length];
+                System.Collections.Generic.LinkedList<uint> order = new System.Collections.Generic.LinkedList<uint>();
+                order.AddLast(0);
+                used[0] = true;
                 Point3D P0 = Ls[0].P0;
                 Point3D P = Ls[0].P1;
-                bool flag = true;
+                bool chained = true;
                 uint i = 1;
                 while (i < Ls.Length)
                 {
-                    bool flag2 = false;
+                    bool found = false;
                     for (index = 1; index < Ls.Length; index++)
                     {
-                        if (!flagArray[index])
+                        if (!used[index])
                         {
                             Line3D iiLine = Ls[index];
                             if (iiLine.P0 == P)
                             {
-                                flagArray[index] = true;
-                                list.AddLast(index);
+                                used[index] = true;
+                                order.AddLast(index);
                                 P = iiLine.P1;
                             }
                             else if (iiLine.P1 == P0)
                             {
-                                flagArray[index] = true;
-                                list.AddFirst(index);
+                                used[index] = true;
+                                order.AddFirst(index);
                                 P0 = iiLine.P0;
                             }
                             else if (iiLine.P1 == P)
                             {
-                                flagArray[index] = true;
-                                list.AddLast(index);
+                                used[index] = true;
+                                order.AddLast(index);
                                 P = iiLine.P0;
-                                flagArray2[index] = true;
+                                inverted[index] = true;
                             }
                             else if (iiLine.P0 == P0)
                             {
-                                flagArray[index] = true;
-                                list.AddFirst(index);
+                                used[index] = true;
+                                order.AddFirst(index);
                                 P0 = iiLine.P1;
-                                flagArray2[index] = true;
+                                inverted[index] = true;
                             }
-                            if (flagArray[index])
+                            if (used[index])
                             {
-                                flag2 = true;
+                                found = true;
                                 i++;
                             }
                         }
                     }
-                    if (!flag2)
+                    if (!found)
                     {
-                        flag = false;
+                        chained = false;
                         break;
                     }
                 }
-                if (flag)
+                if (chained)
                 {
-                    Line3D[] lineiArray = new Line3D[Ls.Length];
+                    Line3D[] chain = new Line3D[Ls.Length];
                     index = 0;
-                    foreach (uint num3 in list)
+                    foreach (uint n in order)
                     {
-                        Line3D item = Ls[(int)num3];
-                        if (flagArray2[(int)num3])
+                        Line3D item = Ls[(int)n];
+                        if (inverted[(int)n])
                         {
                             item = item.Inv();
                         }
-                        lineiArray[(int)index] = item;
+                        chain[(int)index] = item;
                         index = index + 1;
                     }
-                    Ls = lineiArray;
+                    Ls = chain;
                 }
             }
         }
@@ -452,14 +448,14 @@ namespace MathD
                 Lines[i] = Lines[i].Inv();
             }
             int a = 0;
-            int num2 = Lines.Length - 1;
+            int b = Lines.Length - 1;
             while (a < (Lines.Length / 2))
             {
-                Line3D item = Lines[num2];
-                Lines[num2] = Lines[a];
+                Line3D item = Lines[b];
+                Lines[b] = Lines[a];
                 Lines[a] = item;
                 a++;
-                num2--;
+                b--;
             }
         }
     }
