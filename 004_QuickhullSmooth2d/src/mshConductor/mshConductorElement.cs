@@ -73,18 +73,18 @@ namespace mshConductor
         /// <summary>Реализация интерфейса IComparable. Метод для сравнения двух конечных элементов для сортировки tetgenUpdNode. Вызывается в Find и Sort</summary>
         public virtual int CompareTo(mshElement other)
         {
-            int num = this.number;
-            int num2 = other.number;
-            if (num > num2)
+            int thisNumber = this.number;
+            int otherNumber = other.number;
+            if (thisNumber > otherNumber)
             {
                 return 1;
             }
-            int num3 = -1;
-            if (num >= num2)
+            int result = -1;
+            if (thisNumber >= otherNumber)
             {
-                num3 = ~num3;
+                result = ~result;
             }
-            return num3;
+            return result;
         }
 
         /// <summary>Возвращает Lira - элемент</summary>
