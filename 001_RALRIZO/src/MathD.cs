@@ -9,11 +9,11 @@ namespace MathD
         public double y;
         public static explicit operator Vector3D(Vector2D Pt)
         {
-            Vector3D vectord;
-            vectord.x = Pt.x;
-            vectord.y = Pt.y;
-            vectord.z = 0.0;
-            return vectord;
+            Vector3D V;
+            V.x = Pt.x;
+            V.y = Pt.y;
+            V.z = 0.0;
+            return V;
         }
 
         public Vector2D(double fX, double fY)
@@ -103,23 +103,22 @@ namespace MathD
 
         public static Vector2D Rotate(Vector2D V, double fAngle)
         {
-            Vector2D vectord = V;
-            vectord.Rotate(fAngle);
-            return vectord;
+            Vector2D rotated = V;
+            rotated.Rotate(fAngle);
+            return rotated;
         }
 
         public Vector2D Rotate90()
         {
-            Vector2D vectord = new Vector2D(-this.y, this.x);
-            this = vectord;
+            this = new Vector2D(-this.y, this.x);
             return this;
         }
 
         public static Vector2D Rotate90(Vector2D V)
         {
-            Vector2D vectord = V;
-            vectord.Rotate90();
-            return vectord;
+            Vector2D rotated = V;
+            rotated.Rotate90();
+            return rotated;
         }
 
         public static double Angle(Vector2D V1, Vector2D V2)
@@ -149,18 +148,18 @@ namespace MathD
 
         public static implicit operator KM.Vector2D(Vector2D Pt)
         {
-            KM.Vector2D vectord;
-            vectord.x = Pt.x;
-            vectord.y = Pt.y;
-            return vectord;
+            KM.Vector2D V;
+            V.x = Pt.x;
+            V.y = Pt.y;
+            return V;
         }
 
         public static implicit operator Vector2D(KM.Vector2D Pt)
         {
-            Vector2D vectord;
-            vectord.x = Pt.x;
-            vectord.y = Pt.y;
-            return vectord;
+            Vector2D V;
+            V.x = Pt.x;
+            V.y = Pt.y;
+            return V;
         }
     }
 
@@ -276,9 +275,9 @@ namespace MathD
             }
             else
             {
-                Vector2D vectord = this.P1 - this.P0;
-                Vector2D vectord2 = A - this.P0;
-                num = (vectord * vectord2) / vectord.Len();
+                Vector2D dir = this.P1 - this.P0;
+                Vector2D toA = A - this.P0;
+                num = (dir * toA) / dir.Len();
             }
             return num;
         }
@@ -323,9 +322,9 @@ namespace MathD
             }
             else
             {
-                Vector3D vectord = this.P1 - this.P0;
-                Vector3D vectord2 = A - this.P0;
-                num = (vectord * vectord2).Len() / vectord.Len();
+                Vector3D dir = this.P1 - this.P0;
+                Vector3D toA = A - this.P0;
+                num = (dir * toA).Len() / dir.Len();
             }
             return num;
         }
@@ -356,9 +355,9 @@ namespace MathD
     {
         public static void Swap(ref Point3D P1, ref Point3D P2)
         {
-            Point3D pointd = P1;
+            Point3D P = P1;
             P1 = P2;
-            P2 = pointd;
+            P2 = P;
         }
 
         public static void NormalizeLine(ref Line3D[] Ls)

@@ -10,45 +10,45 @@ namespace MathD
     {
         public static Point3D Transform(Point3D P0, KmUcs UcsTo, KmUcs UcsFrom)
         {
-            KM.Point3D pointd = (KM.Point3D)P0;
-            return (Point3D)((KM.IKmUcs)UcsTo).Transform(ref pointd, UcsFrom);
+            KM.Point3D Pt = (KM.Point3D)P0;
+            return (Point3D)((KM.IKmUcs)UcsTo).Transform(ref Pt, UcsFrom);
         }
 
         public static void ArbitraryAxisAlgorithm(Vector3D Normal, out Vector3D X, out Vector3D Y)
         {
-            Vector3D vectord = Normal.Norm();
-            Vector3D vectord2 = new Vector3D(0.0, 1.0, 0.0);
-            Vector3D vectord3 = new Vector3D(0.0, 0.0, 1.0);
-            if ((Math.Abs(vectord.x) < (double) (1f / 64f)) && (Math.Abs(vectord.y) < (double) (1f / 64f)))
+            Vector3D N = Normal.Norm();
+            Vector3D Wy = new Vector3D(0.0, 1.0, 0.0);
+            Vector3D Wz = new Vector3D(0.0, 0.0, 1.0);
+            if ((Math.Abs(N.x) < 1.0 / 64) && (Math.Abs(N.y) < 1.0 / 64))
             {
-                X = vectord2 * vectord;
+                X = Wy * N;
             }
             else
             {
-                X = vectord3 * vectord;
+                X = Wz * N;
             }
-            Y = vectord * X;
+            Y = N * X;
         }
 
         public static Vector3D TransformVector(Vector3D V0, KmUcs UcsTo, KmUcs UcsFrom)
         {
-            KM.Vector3D vectord = (KM.Vector3D)V0;
-            return (Vector3D)((KM.IKmUcs)UcsTo).TransformVector(ref vectord, UcsFrom);
+            KM.Vector3D V = (KM.Vector3D)V0;
+            return (Vector3D)((KM.IKmUcs)UcsTo).TransformVector(ref V, UcsFrom);
         }
 
         public static double GetDistance(Line3D L, Point3D P)
         {
             if (L.P0 == L.P1)
             {
-                return ((((L.P0 + L.P1) / 2.0) - P).Len() - 0f);
+                return (((L.P0 + L.P1) / 2.0) - P).Len();
             }
             double num = (L.P0 - L.P1).Len();
-            KM.Point3D pointd = (KM.Point3D)L.P0;
-            KM.Point3D pointd2 = (KM.Point3D)L.P1;
-            KM.Point3D pointd3 = (KM.Point3D)P;
-            ((KM.IKmUcs)m_s_Ucs).SetFromPoints(ref pointd, ref pointd2, 0.0);
-            pointd3 = ((KM.IKmUcs)m_s_Ucs).Transform(ref pointd3, null);
-            return (PtFromOL((Point3D)pointd3, num) - 0f);
+            KM.Point3D P0 = (KM.Point3D)L.P0;
+            KM.Point3D P1 = (KM.Point3D)L.P1;
+            KM.Point3D Pt = (KM.Point3D)P;
+            ((KM.IKmUcs)m_s_Ucs).SetFromPoints(ref P0, ref P1, 0.0);
+            Pt = ((KM.IKmUcs)m_s_Ucs).Transform(ref Pt, null);
+            return PtFromOL((Point3D)Pt, num);
         }
 
         public static double GetDistance(Line3D L1, Line3D L2)
@@ -87,7 +87,7 @@ namespace MathD
 
         private static double PtFromOL(Point3D P, double l)
         {
-            Point3D pointd = new Point3D(P.x, 0.0, 0.0);
+            Point3D Foot = new Point3D(P.x, 0.0, 0.0);
             if (P.x < 0.0)
             {
                 P.x = 0.0;
@@ -96,7 +96,7 @@ namespace MathD
             {
                 P.x = l;
             }
-            return (P - pointd).Len();
+            return (P - Foot).Len();
         }
 
         public static KM.KmUcs m_s_Ucs = (KmUcs)RalriZo.KmCreator.New("Km.KmUcs");
