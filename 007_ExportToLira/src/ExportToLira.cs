@@ -42,7 +42,7 @@
                     }
                     if (vElErr is Material)
                     {
-                        if (vEl is FamilyInstance && GetAnalyticalModelFrame((FamilyInstance)vEl) != null && Value(ParamRvt.GetMaterial((FamilyInstance)vEl).Id) == Value(vElErr.Id))
+                        if (vEl is FamilyInstance && GetAnalyticalModelFrame((FamilyInstance)vEl) != null && ParamRvt.GetMaterial((FamilyInstance)vEl) != null && Value(ParamRvt.GetMaterial((FamilyInstance)vEl).Id) == Value(vElErr.Id))
                             Ret.Add(vEl);
                         continue;
                     }
@@ -377,7 +377,7 @@
                 if (FileName[i] == '\\')
                 {
                     vDir = FileName.Substring(0, i);
-                    vFile = FileName.Substring(i);
+                    vFile = FileName.Substring(i + 1);
                     break;
                 }
             }
