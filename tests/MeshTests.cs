@@ -65,6 +65,11 @@ namespace Tests
             Assert.Single(s.ErrorArr);
             Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
             Assert.False(p.ReadFile(""));
+            Assert.False(p.ReadFile(Path.Combine(Data, "none.poly")));
+            Assert.Equal(Module1.aat(mshConductorLeng.rus, mshMsg.INCORRECTFILENAME), p.ErrorArr.Last());
+            CobjConductor o = new CobjConductor(mshConductorLeng.eng);
+            Assert.False(o.ReadFile(Path.Combine(Data, "none.obj")));
+            Assert.Equal("Incorrect file name. ", o.ErrorArr[0]);
             Assert.False(s.WriteFile(null));
         }
 

@@ -333,6 +333,12 @@ namespace mshConductor
                         }// if ==
                     }// finally ==
                 }//if
+                else
+                {
+                    ErrorArr.Add(Module1.aas(leng, mshMsg.LEN_TAB_INT));
+                    GC.KeepAlive(this);
+                    return false;
+                }
 
                 DateTime calculationEnd = System.DateTime.Now;
 

@@ -81,6 +81,12 @@ namespace mshConductor
 						}
 					}
 				}
+				else
+				{
+					this.ErrorArr.Add(Module1.aat(this.leng, mshMsg.INCORRECTFILENAME));
+					GC.KeepAlive(this);
+					return false;
+				}
 				for (int i = 0; i < this.NodeArr.Count; i++)
 				{
 					this.baseNodeArr.Add(i);
