@@ -82,8 +82,8 @@ namespace RalriZo
 				ret += Ls[i].Len();
 
 			MathD.Line3D Ln_shortest = Ls[i_mn];
-			MathD.Vector3D Axe = null;
-			MathD.Vector3D DopAxe = null;
+			MathD.Vector3D Axe;
+			MathD.Vector3D DopAxe;
 			MathD.MathKm.ArbitraryAxisAlgorithm(Ln_shortest.P1 - Ln_shortest.P0, out Axe, out DopAxe);
 			KM.Point3D Pos = (KM.Point3D)Ln_shortest.P0;
 			MathD.MathKm.m_s_Ucs.set_Origin(ref Pos);
